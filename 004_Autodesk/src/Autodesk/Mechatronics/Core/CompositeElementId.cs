@@ -1,0 +1,100 @@
+using System;
+using System.ComponentModel;
+
+namespace Autodesk.Mechatronics.Core
+{
+	/// <summary>
+	/// Pairs a local element id with a peer id. Each side may also name an optional sub-element.
+	/// </summary>
+	public struct CompositeElementId
+	{
+		private nuint _localId;
+		private nuint _peerId;
+		private SubElementId? _localSubId;
+		private SubElementId? _peerSubId;
+
+		[DefaultValue(0)]
+		public nuint LocalId
+		{
+			get
+			{
+				nuint reserved = _localId;
+				return reserved;
+			}
+			set
+			{
+				_localId = value;
+			}
+		}
+
+		[DefaultValue(0)]
+		public nuint PeerId
+		{
+			get
+			{
+				nuint reserved = _peerId;
+				return reserved;
+			}
+			set
+			{
+				_peerId = value;
+			}
+		}
+
+		public SubElementId? LocalSubId
+		{
+			get
+			{
+				SubElementId? reserved = _localSubId;
+				return reserved;
+			}
+			set
+			{
+				_localSubId = value;
+			}
+		}
+
+		public SubElementId? PeerSubId
+		{
+			get
+			{
+				SubElementId? reserved = _peerSubId;
+				return reserved;
+			}
+			set
+			{
+				_peerSubId = value;
+			}
+		}
+
+		/// <summary>
+		/// Null only when both ids are zero. Sub-ids are ignored, so an id with only sub-ids set
+		/// still counts as null.
+		/// </summary>
+		public bool IsNull
+		{
+			get
+			{
+				return UIntPtr.Zero == _localId && UIntPtr.Zero == _peerId;
+			}
+		}
+
+		/// <summary>
+		/// Plain XOR of all parts: swapping the local and peer values gives the same hash, and
+		/// unset sub-ids add nothing.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			int hash = _localId.GetHashCode() ^ _peerId.GetHashCode();
+			if (_localSubId.HasValue)
+			{
+				hash ^= _localSubId.Value.GetHashCode();
+			}
+			if (_peerSubId.HasValue)
+			{
+				hash ^= _peerSubId.Value.GetHashCode();
+			}
+			return hash;
+		}
+	}
+}
