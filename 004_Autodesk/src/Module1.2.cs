@@ -5,7 +5,7 @@ using ElecDezn;
 
 using std;
 
-internal partial class Module1
+internal partial class CoreModule
 {
     /// <summary>
     /// Copies the first 8 bytes of the vector, its data pointer, into the iterator; with no

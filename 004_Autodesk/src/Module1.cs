@@ -5,7 +5,7 @@ using std;
 using ElecDezn;
 using ElecDezn.DifferenceUtil;
 
-internal partial class Module1
+internal partial class CoreModule
 {
     internal unsafe static void* @new(ulong __unnamed000, void* _Where, o.__clr_placement_new_t __unnamed002)
     {
@@ -1424,7 +1424,7 @@ internal partial class Module1
     /// strIns and strLoc are written only when the design is present, the id is not null and the
     /// component is found. Otherwise the caller's values are left as they were.
     /// </summary>
-    internal static void emg(Autodesk.Mechatronics.Core.Design design, Autodesk.Mechatronics.Core.CompositeElementId compId, ref string strIns, ref string strLoc)
+    internal static void GetCompInsLoc(Autodesk.Mechatronics.Core.Design design, Autodesk.Mechatronics.Core.CompositeElementId compId, ref string strIns, ref string strLoc)
     {
         Autodesk.Mechatronics.Core.Component component = null;
 

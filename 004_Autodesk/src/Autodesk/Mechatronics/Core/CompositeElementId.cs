@@ -79,6 +79,33 @@ namespace Autodesk.Mechatronics.Core
 			}
 		}
 
+		/// <summary>Linked: both the local and the peer id are set.</summary>
+		public bool IsLinked
+		{
+			get
+			{
+				return UIntPtr.Zero != _localId && UIntPtr.Zero != _peerId;
+			}
+		}
+
+		/// <summary>Local: only the local id is set.</summary>
+		public bool IsLocal
+		{
+			get
+			{
+				return UIntPtr.Zero != _localId && UIntPtr.Zero == _peerId;
+			}
+		}
+
+		/// <summary>Peer: only the peer id is set.</summary>
+		public bool IsPeer
+		{
+			get
+			{
+				return UIntPtr.Zero == _localId && UIntPtr.Zero != _peerId;
+			}
+		}
+
 		/// <summary>
 		/// Plain XOR of all parts: swapping the local and peer values gives the same hash, and
 		/// unset sub-ids add nothing.

@@ -553,6 +553,39 @@ namespace Autodesk.Mechatronics.Core
             return value;
         }
 
+        /// <summary>
+        /// Gets the component that the id names: by its local id, or by its peer id when only that
+        /// is set. A terminal comes back as a Terminal; null when the design holds no such component.
+        /// </summary>
+        public unsafe Component GetComponent(CompositeElementId id)
+        {
+            bool isNativeId;
+            ulong rawId = GetRawId(id, false, &isNativeId);
+            ElecDezn.ElecDevice* pDevice = NativeMethods.DesignFindDevice(mpDesign, rawId, isNativeId);
+            Component value = null;
+            if (pDevice != null)
+            {
+                value = NativeMethods.DeviceGetTerminalBlock(pDevice) != null ? new Terminal(this, pDevice) : new Component(this, pDevice);
+            }
+            GC.KeepAlive(this);
+            return value;
+        }
+
+        /// <summary>Gets the time of the last successful sync with the shared snapshot.</summary>
+        public unsafe DateTime GetLastSynchronizedTime()
+        {
+            DateTime value = DateTime.FromBinary(NativeMethods.DesignGetLastSynchronizedTime(mpDesign));
+            GC.KeepAlive(this);
+            return value;
+        }
+
+        /// <summary>Takes the last synchronized time of a design that was synced in the background.</summary>
+        public unsafe void SetTempNativeLastSynchronizedTime(DateTime time)
+        {
+            NativeMethods.DesignSetLastSynchronizedTime(mpDesign, time.ToBinary());
+            GC.KeepAlive(this);
+        }
+
         /// <summary>Internal and protected method.</summary>
         /// <remarks>This method must not be used outside the library. 
         ///          This is intended to be accessed by derived classes in this library.</remarks>
@@ -639,6 +672,18 @@ namespace Autodesk.Mechatronics.Core
             // version. The caller must not use or free it afterwards.
             mpVersion = *pEmxVer;
             *pEmxVer = null;
+        }
+
+        /// <summary>Makes a version object for the current version.</summary>
+        public unsafe EMXVersionMgd()
+        {
+            mpVersion = NativeMethods.CreateVersion();
+        }
+
+        public string getCurrentVersionStr()
+        {
+            string value = getCurrentVersion().ToString(System.Globalization.CultureInfo.InvariantCulture);
+            return value;
         }
 
         private void Free()
