@@ -4,7 +4,6 @@ using System.Diagnostics;
 using Autodesk.Ace.AceMigrationUtil.Properties;
 
 using AceMgdUtils;
-using AceTaskDialogsRef;
 
 namespace Autodesk.Ace.AceMigrationUtil
 {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 
-using Autodesk.Ace.AceMigration;
 using Autodesk.Ace.AceMigrationUtil.Properties;
 
 namespace Autodesk.Ace.AceMigrationUtil

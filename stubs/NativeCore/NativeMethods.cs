@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using ElecDezn;
 
-public static unsafe class NativeMethods
+public static unsafe partial class NativeMethods
 {
     /// <summary>The version of the native core; a snapshot of another version is not synced.</summary>
     public static ulong CurrentVersion = 3;
