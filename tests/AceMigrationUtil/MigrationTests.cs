@@ -161,3 +161,38 @@ public class MigrationTests
         }
     }
 }
+
+[Collection("native core")]
+public class ProgressTests
+{
+    [Fact]
+    public void ProgressRunsEveryValidProcessThenCloses()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        string source = Path.Combine(dir, "src.mdb"), destination = Path.Combine(dir, "dst.mdb");
+        File.WriteAllLines(source, new[] { "ACEDB", "F1\tBLOCK=a" });
+        File.WriteAllLines(destination, new[] { "ACEDB" });
+        var entries = new EntriesInfo { name = "Footprint", selected = true };
+        var entry = new EntryInfo { selected = true };
+        var merge = new FootprintLookupDBProcess(source, destination, false, "FootprintLookupDBProcess", "IDS_OPTION_MERGE", CopyType.DBCopy, false, false, true, "", "", "");
+        var copy = new FileProcess(source, Path.Combine(dir, "copy", "src.mdb"), false, "FileCopyProcess", "IDS_OPTION_COPY", CopyType.FileCopy, false, false, false, "", "", "");
+        entry.processes.Add(merge);
+        entry.processes.Add(copy);
+        entries.entryData.Add("footprint", entry);
+        Directory.CreateDirectory(Path.Combine(dir, "copy"));
+        lock (MigrationSettings.Instance)
+        {
+            MigrationSettings.Instance.SettingData.Clear();
+            MigrationSettings.Instance.SettingData.Add(entries.name, entries);
+            using (var dialog = new ProgressDlg())
+            {
+                Assert.Equal("Footprint (0/2)", dialog.Controls[0].Text);
+                dialog.ShowDialog();
+            }
+            MigrationSettings.Instance.SettingData.Clear();
+        }
+        Assert.True(merge.IsComplete, merge.ErrMsg);
+        Assert.True(copy.IsComplete, copy.ErrMsg);
+        Assert.True(File.Exists(Path.Combine(dir, "copy", "src.mdb")));
+    }
+}
