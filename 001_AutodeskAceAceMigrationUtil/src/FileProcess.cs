@@ -134,7 +134,6 @@ namespace Autodesk.Ace.AceMigrationUtil
                         if (isBackup)
                         {
                             File.Copy(dests[i], dests[i] + ".bak", true);
-                            BackupPath = dests[i] + ".bak";
                         }
                     }
                     File.Copy(srcs[i], dests[i], true);
