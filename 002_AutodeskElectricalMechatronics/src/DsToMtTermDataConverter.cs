@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Autodesk.Electrical.Database;
 using Autodesk.Mechatronics.Core;
+using Terminal = Autodesk.Electrical.Database.Terminal;
 
 namespace Autodesk.Electrical.Mechatronics
 {

@@ -1,6 +1,5 @@
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.DatabaseServices.Filters;
 using AceMgdUtils;
 using Microsoft.Win32;
 using System;
@@ -624,7 +623,7 @@ namespace Autodesk.Electrical.Mechatronics
                                 string[] subkeys = reg.GetSubKeyNames();
                                 foreach (string nodeName in subkeys)
                                 {
-                                    if (nodeName == RegNodeName)
+                                    if (string.Equals(nodeName, RegNodeName, StringComparison.OrdinalIgnoreCase))
                                     {
                                         nodeFound = true;
                                         break;

@@ -1,11 +1,18 @@
 // Stand-in for the host CAD program's API (not to be had here): the plug-in attribute and
-// interface, help, the save-file dialog, the product's folders and the current language. Host state
-// (language, user folder) is set by the program that plays the host.
+// interface, help, the save-file dialog, the product's folders and the current language, Lisp
+// invoke (it records each call), the editor (it writes to the console) and the product's registry
+// key. Host state (language, user folder) is set by the program that plays the host.
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Autodesk.AutoCAD.Runtime
 {
+    public enum LispDataType
+    {
+        Text,
+    }
+
     /// <summary>Names the class that the host starts when it loads the plug-in.</summary>
     [AttributeUsage(AttributeTargets.Assembly)]
     public sealed class ExtensionApplicationAttribute : Attribute
@@ -31,6 +38,81 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             Console.WriteLine("Help: " + helpFile + " " + topic);
         }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    public static class Application
+    {
+        /// <summary>Every Lisp call made, in order; nothing evaluates them here.</summary>
+        public static readonly List<Autodesk.AutoCAD.DatabaseServices.ResultBuffer> InvokedLisp = new List<Autodesk.AutoCAD.DatabaseServices.ResultBuffer>();
+
+        public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        public static Autodesk.AutoCAD.DatabaseServices.ResultBuffer Invoke(Autodesk.AutoCAD.DatabaseServices.ResultBuffer args)
+        {
+            lock (InvokedLisp)
+            {
+                InvokedLisp.Add(args);
+            }
+            return null;
+        }
+    }
+
+    public class DocumentCollection
+    {
+        public Document MdiActiveDocument { get; set; } = new Document();
+    }
+
+    public class Document
+    {
+        public Autodesk.AutoCAD.EditorInput.Editor Editor { get; } = new Autodesk.AutoCAD.EditorInput.Editor();
+    }
+}
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public class Editor
+    {
+        /// <summary>The host's command line is the console here.</summary>
+        public void WriteMessage(string message)
+        {
+            Console.Write(message);
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public struct TypedValue
+    {
+        public TypedValue(int typeCode, object value)
+        {
+            TypeCode = (short)typeCode;
+            Value = value;
+        }
+
+        public short TypeCode { get; }
+
+        public object Value { get; }
+    }
+
+    public class ResultBuffer
+    {
+        private readonly List<TypedValue> m_values = new List<TypedValue>();
+
+        public void Add(TypedValue value) => m_values.Add(value);
+
+        public TypedValue[] AsArray() => m_values.ToArray();
+    }
+
+    public class HostApplicationServices
+    {
+        public static HostApplicationServices Current { get; } = new HostApplicationServices();
+
+        /// <summary>The product's key under HKEY_CURRENT_USER.</summary>
+        public string UserRegistryProductRootKey { get; set; } = @"Software\Autodesk\ACADE\Product";
     }
 }
 
