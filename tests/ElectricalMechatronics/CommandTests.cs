@@ -59,6 +59,15 @@ public class CommandTests
 
     private static string[] Entries(string folder) => Directory.Exists(folder) ? Directory.GetFileSystemEntries(folder) : new string[0];
 
+    /// <summary>A shell script in the console's place.</summary>
+    private static string ConsoleScript(string body)
+    {
+        string script = Temp() + ".sh";
+        File.WriteAllText(script, "#!/bin/sh\n" + body + "\n");
+        Process.Start("chmod", "+x " + script).WaitForExit();
+        return script;
+    }
+
     /// <summary>The registry nodes of isolated console runs, below the product's key.</summary>
     private static string[] IsolatedNodes()
     {
@@ -159,13 +168,9 @@ public class CommandTests
     [Fact]
     public void CancelEndsTheConsoleAndReportsCancel()
     {
-        string dir = Temp();
-        Directory.CreateDirectory(dir);
-        string console = Path.Combine(dir, "console.sh"), pidFile = Path.Combine(dir, "pid");
-        File.WriteAllText(console, "#!/bin/sh\necho $$ > " + pidFile + "\nexec sleep 60\n");
-        Process.Start("chmod", "+x " + console).WaitForExit();
+        string pidFile = Temp();
         ACEApplication app = Host();
-        EMXDataCmdManager.AcCoreConsolePath = console;
+        EMXDataCmdManager.AcCoreConsolePath = ConsoleScript("echo $$ > " + pidFile + "\nexec sleep 60");
         try
         {
             EMXCommandReturnStatus? status = null;
@@ -183,6 +188,32 @@ public class CommandTests
             Assert.Throws<ArgumentException>(() => Process.GetProcessById(pid));
             Assert.Same(app, ClientGlobalData.GetInstance().MtApplicationMgr.ActiveApplication);
             Assert.False(EMXDataCmdManager.GetInstance().CancelCmd());
+        }
+        finally
+        {
+            EMXDataCmdManager.AcCoreConsolePath = DefaultConsole;
+        }
+    }
+
+    [Fact]
+    public void ForegroundChangedDuringABackgroundRunKeepsItAndTakesOnlyTheSyncTime()
+    {
+        string go = Temp();
+        ACEApplication app = Host();
+        DateTime before = DateTime.Now.AddSeconds(-1);
+        EMXDataCmdManager.AcCoreConsolePath = ConsoleScript("while [ ! -f " + go + " ]; do sleep 0.05; done\nexec mono \"" + DefaultConsole + "\" \"$@\"");
+        try
+        {
+            EMXCommandReturnStatus? status = null;
+            Task run = EMXDataCmdManager.GetInstance().RunCommand(new SyncUpdateCommand(EMXCommandRunningMode.ForceAsynchronous), s => status = s);
+            app.UpdateDocuments(null, null, null);
+            File.WriteAllText(go, string.Empty);
+
+            Assert.True(run.Wait(30000));
+            Assert.Equal(EMXCommandReturnStatus.Success, status);
+            Assert.Same(app, ClientGlobalData.GetInstance().MtApplicationMgr.ActiveApplication);
+            Assert.Null(Get(app, 1));
+            Assert.True(app.CurrentDesign.GetLastSynchronizedTime() > before);
         }
         finally
         {
