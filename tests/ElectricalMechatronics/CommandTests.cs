@@ -107,6 +107,10 @@ public class CommandTests
         Assert.Equal("1", ((Terminal)Get(app, 2)).Levels[0].Number);
         Assert.True(ClientApp.RefreshTimestamp > before);
         Assert.Same(app, ClientGlobalData.GetInstance().MtApplicationMgr.ActiveApplication);
+
+        // A database that can't be read fails the refresh.
+        Host("not a project database\n");
+        Assert.Equal(EMXCommandReturnStatus.Fail, Run(new RefreshUpdateCommand(EMXCommandRunningMode.ForceSynchronous)));
     }
 
     [Fact]
