@@ -36,6 +36,9 @@ namespace Autodesk.Electrical.Mechatronics
         public static bool ConsoleWindowShown;
         public static string AcCoreConsolePath = Path.Combine(Path.GetDirectoryName(new Uri(typeof(EMXDataCmdManager).Assembly.CodeBase).LocalPath), "accoreconsole.exe");
 
+        /// <summary>The temp copies and scripts sit in this folder.</summary>
+        private static readonly string s_tempFolder = Path.Combine(Path.GetTempPath(), "EMXData");
+
         private static readonly EMXDataCmdManager s_instance = new EMXDataCmdManager();
 
         private EMXDataUpdateCommand m_runningCmd;
@@ -143,7 +146,7 @@ namespace Autodesk.Electrical.Mechatronics
         {
             try
             {
-                string tempPath = Path.Combine(Path.GetTempPath(), "EMXData", Guid.NewGuid().ToString("N"), Path.GetFileName(filePath));
+                string tempPath = Path.Combine(s_tempFolder, Guid.NewGuid().ToString("N"), Path.GetFileName(filePath));
                 Directory.CreateDirectory(Path.GetDirectoryName(tempPath));
                 File.Copy(filePath, tempPath);
                 return tempPath;
@@ -192,7 +195,7 @@ namespace Autodesk.Electrical.Mechatronics
             }
             try
             {
-                string scriptPath = Path.Combine(Path.GetTempPath(), "EMXData", Guid.NewGuid().ToString("N") + ".scr");
+                string scriptPath = Path.Combine(s_tempFolder, Guid.NewGuid().ToString("N") + ".scr");
                 Directory.CreateDirectory(Path.GetDirectoryName(scriptPath));
                 File.WriteAllText(scriptPath, scriptContent);
                 return scriptPath;
@@ -212,7 +215,7 @@ namespace Autodesk.Electrical.Mechatronics
                 {
                     File.Delete(tempPath);
                     string folder = Path.GetDirectoryName(tempPath);
-                    if (Path.GetFileName(Path.GetDirectoryName(folder)) == "EMXData")
+                    if (Path.GetDirectoryName(folder) == s_tempFolder)
                     {
                         Directory.Delete(folder, true);
                     }

@@ -176,7 +176,12 @@ namespace Autodesk.Electrical.Database
         /// <summary>The drawing paths by index.</summary>
         public static Dictionary<int, string> ReadDrawings(string dbPath)
         {
-            return Lines(dbPath).Where(f => f[0] == "DWG").ToDictionary(f => int.Parse(f[1]), f => f[2]);
+            return Drawings(Lines(dbPath));
+        }
+
+        private static Dictionary<int, string> Drawings(IEnumerable<string[]> lines)
+        {
+            return lines.Where(f => f[0] == "DWG").ToDictionary(f => int.Parse(f[1]), f => f[2]);
         }
 
         private static IEnumerable<string[]> Lines(string dbPath)
@@ -191,11 +196,12 @@ namespace Autodesk.Electrical.Database
 
         private void Read()
         {
-            Dictionary<int, string> drawings = ReadDrawings(m_dbPath);
+            List<string[]> lines = Lines(m_dbPath).ToList();
+            Dictionary<int, string> drawings = Drawings(lines);
             Component comp = null;
             ComponentTag tag = null;
             ComponentOcc occ = null;
-            foreach (string[] f in Lines(m_dbPath))
+            foreach (string[] f in lines)
             {
                 switch (f[0])
                 {
