@@ -175,6 +175,10 @@ public class CommandTests
         string pidFile = Temp();
         ACEApplication app = Host();
         EMXDataCmdManager.AcCoreConsolePath = ConsoleScript("echo $$ > " + pidFile + "\nexec sleep 60");
+        // The host runs and cancels the command on its UI thread, where the command's code after
+        // its await runs only when that thread pumps its messages.
+        SynchronizationContext previous = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
         try
         {
             EMXCommandReturnStatus? status = null;
@@ -187,7 +191,13 @@ public class CommandTests
             int pid = int.Parse(File.ReadAllText(pidFile).Trim());
 
             Assert.True(EMXDataCmdManager.GetInstance().CancelCmd());
-            Assert.True(run.Wait(10000));
+            Stopwatch waited = Stopwatch.StartNew();
+            while (!run.IsCompleted && waited.ElapsedMilliseconds < 10000)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(run.IsCompleted);
             Assert.Equal(EMXCommandReturnStatus.Cancel, status);
             Assert.Throws<ArgumentException>(() => Process.GetProcessById(pid));
             Assert.Same(app, ClientGlobalData.GetInstance().MtApplicationMgr.ActiveApplication);
@@ -195,6 +205,7 @@ public class CommandTests
         }
         finally
         {
+            SynchronizationContext.SetSynchronizationContext(previous);
             EMXDataCmdManager.AcCoreConsolePath = DefaultConsole;
         }
     }
