@@ -17,6 +17,10 @@ namespace Autodesk.Electrical.Mechatronics
         /// <summary>The background console ended with a non-zero exit code.</summary>
         public class AsyncFailException : Exception
         {
+            public AsyncFailException()
+                : base("The background console ended with an error")
+            {
+            }
         }
 
         public class DataUpdateFailException : Exception
