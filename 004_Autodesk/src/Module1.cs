@@ -1396,7 +1396,7 @@ internal partial class CoreModule
     internal unsafe static bool eln(MechatronicsAppAutomation* return_, td* spApp, ElecDezn.DesignType designType) 
     {
         bool return_2;
-        if (eml(null, spApp))
+        if (eml(spApp, null))
         {
 
             return_2 = false;

@@ -26,6 +26,7 @@ namespace msclr.interop
         private unsafe void Free()
         {
             NativeMethods.FreeNativeString((void*)_ptr);
+            _ptr = null;
             System.GC.KeepAlive(this);
         }
 
@@ -36,6 +37,7 @@ namespace msclr.interop
             if (A_0)
             {
                 NativeMethods.FreeNativeString((void*)_ptr);
+                _ptr = null;
                 System.GC.KeepAlive(this);
             }
             else
