@@ -217,9 +217,10 @@ namespace Autodesk.Electrical.Mechatronics
                         KillAcCoreConsoleProcess();
                         if (m_backgroundTask != null)
                         {
-                            // The wait uses the token that was just cancelled, so it ends at once
-                            // with OperationCanceledException, which the catch below swallows.
-                            m_backgroundTask.Wait(m_cancelTokenSource.Token);
+                            // Waits for the background work to end, so that Dispose does not
+                            // remove what it still uses; its cancellation surfaces as the
+                            // AggregateException that the catch below swallows.
+                            m_backgroundTask.Wait();
                         }
                     }
                     // Ignore since that related to cancel; but could be other stuffs
@@ -415,7 +416,7 @@ namespace Autodesk.Electrical.Mechatronics
             
                 string scriptPara = string.Format(styleSheetName, m_tempScriptPath, language, isoHelper.RegNodeName, isoHelper.FolderName);
 
-                Process proc = new Process();
+                using Process proc = new Process();
                 proc.StartInfo.FileName = applicationPath;
                 proc.StartInfo.Arguments = scriptPara;
                 proc.StartInfo.UseShellExecute = false;
@@ -431,8 +432,10 @@ namespace Autodesk.Electrical.Mechatronics
 
                 CheckCancel();
                 proc.Start();
-                // Kept so CancelCmd on the UI thread can kill this process.
+                // Kept so CancelCmd on the UI thread can kill this process; a cancel that came
+                // before the id was kept kills it here.
                 m_processRunningId = proc.Id;
+                using CancellationTokenRegistration killOnCancel = m_cancelTokenSource.Token.Register(KillAcCoreConsoleProcess);
                 proc.WaitForExit();
                 // Cleanup comes before the cancel check and exit code check, so the isolated
                 // registry node and folder are removed even when either throws.
@@ -464,7 +467,7 @@ namespace Autodesk.Electrical.Mechatronics
                 // looked up.
                 if (m_processRunningId > 0)
                 {
-                    Process proc = Process.GetProcessById(m_processRunningId);
+                    using Process proc = Process.GetProcessById(m_processRunningId);
                     if (proc != null)
                     {
                         proc.Kill();
@@ -484,7 +487,7 @@ namespace Autodesk.Electrical.Mechatronics
             {
                 if (m_processRunningId > 0)
                 {
-                    Process proc = Process.GetProcessById(m_processRunningId);
+                    using Process proc = Process.GetProcessById(m_processRunningId);
                     if (proc == null || proc.HasExited)
                     {
                         m_processRunningId = -1;

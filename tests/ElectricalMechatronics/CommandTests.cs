@@ -174,7 +174,8 @@ public class CommandTests
     {
         string pidFile = Temp();
         ACEApplication app = Host();
-        EMXDataCmdManager.AcCoreConsolePath = ConsoleScript("echo $$ > " + pidFile + "\nexec sleep 60");
+        // The console makes its isolated folder, the ninth argument, then waits to be killed.
+        EMXDataCmdManager.AcCoreConsolePath = ConsoleScript("mkdir \"$9\"\necho $$ \"$9\" > " + pidFile + "\nexec sleep 60");
         // The host runs and cancels the command on its UI thread, where the command's code after
         // its await runs only when that thread pumps its messages.
         SynchronizationContext previous = SynchronizationContext.Current;
@@ -188,9 +189,13 @@ public class CommandTests
                 Thread.Sleep(100);
             }
             Thread.Sleep(200);
-            int pid = int.Parse(File.ReadAllText(pidFile).Trim());
+            string[] console = File.ReadAllText(pidFile).Trim().Split(new[] { ' ' }, 2);
+            int pid = int.Parse(console[0]);
+            Assert.True(Directory.Exists(console[1]));
 
+            // Cancel returns once the background work has ended and removed the isolated folder.
             Assert.True(EMXDataCmdManager.GetInstance().CancelCmd());
+            Assert.False(Directory.Exists(console[1]));
             Stopwatch waited = Stopwatch.StartNew();
             while (!run.IsCompleted && waited.ElapsedMilliseconds < 10000)
             {
