@@ -196,7 +196,8 @@ namespace Autodesk.Ace.AceMigrationUtil
                 cancelButton_Click(null, EventArgs.Empty);
             }
 
-            if (!Visible)
+            // Once the user has aborted, the dialog and its owner are closed and stay so.
+            if (!Visible && m_ProcessThread != null)
             {
                 Visible = true;
                 Owner.Refresh();

@@ -140,6 +140,7 @@ namespace Autodesk.Ace.AceMigrationUtil
                                         string title = string.Format(CultureInfo.CurrentCulture, Resources.IDS_MIGRATION_ITEM, Common.GetElementName(enties.name));
                                         this.reviewTextBox.SelectionFont = new Font(this.reviewTextBox.Font.FontFamily, this.reviewTextBox.Font.Size, FontStyle.Bold);
                                         this.reviewTextBox.AppendText(string.Format(CultureInfo.CurrentCulture, "{0}\r\n\r\n", title));
+                                        this.reviewTextBox.SelectionFont = this.reviewTextBox.Font;
                                         titleContentFlag = false;
                                     }
 

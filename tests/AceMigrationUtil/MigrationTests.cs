@@ -195,4 +195,45 @@ public class ProgressTests
         Assert.True(copy.IsComplete, copy.ErrMsg);
         Assert.True(File.Exists(Path.Combine(dir, "copy", "src.mdb")));
     }
+
+    [Fact]
+    public void AFailedMergeThatTheUserAbortsClosesTheProgressForGood()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        var entries = new EntriesInfo { name = "Footprint", selected = true };
+        var entry = new EntryInfo { selected = true };
+        var failing = new FootprintLookupDBProcess(Path.Combine(dir, "none.mdb"), Path.Combine(dir, "dst.mdb"), false, "FootprintLookupDBProcess", "IDS_OPTION_MERGE", CopyType.DBCopy, false, false, true, "", "", "") { IsValid = true };
+        entry.processes.Add(failing);
+        entries.entryData.Add("footprint", entry);
+        // The user answers Yes to the abort question; the progress window must not show again.
+        bool answered = false, reshown = false;
+        var answer = new Timer { Interval = 50 };
+        answer.Tick += (sender, e) =>
+        {
+            Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+            Button yes = forms.SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "Yes");
+            Form bar = forms.FirstOrDefault(f => f is Autodesk.Ace.AceMigrationUtil.ProgressBar);
+            if (yes != null && bar != null && !answered)
+            {
+                bar.VisibleChanged += (o, a) => reshown |= bar.Visible;
+                answered = true;
+                yes.PerformClick();
+            }
+        };
+        lock (MigrationSettings.Instance)
+        {
+            MigrationSettings.Instance.SettingData.Clear();
+            MigrationSettings.Instance.SettingData.Add(entries.name, entries);
+            answer.Start();
+            using (var dialog = new ProgressDlg())
+            {
+                dialog.ShowDialog();
+            }
+            answer.Stop();
+            MigrationSettings.Instance.SettingData.Clear();
+        }
+        Assert.True(answered);
+        Assert.False(reshown);
+        Assert.False(failing.IsComplete);
+    }
 }
