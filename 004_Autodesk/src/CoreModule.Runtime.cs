@@ -783,7 +783,7 @@ internal partial class CoreModule
     /// Releases the held buffer to the caller and clears the holder, so the holder will not free
     /// it.
     /// </summary>
-    internal unsafe static sbyte* ecz(msclr.interop.details.qv* return_)
+    internal unsafe static sbyte* ecz(msclr.interop.details.char_buffer* return_)
     {
         sbyte* return_2 = *(sbyte**)(return_);
         *(sbyte**)(return_) = (sbyte*)(0);
@@ -794,18 +794,18 @@ internal partial class CoreModule
     /// <summary>
     /// Returns the held buffer without giving up ownership.
     /// </summary>
-    internal unsafe static sbyte* eda(msclr.interop.details.qv* return_)
+    internal unsafe static sbyte* eda(msclr.interop.details.char_buffer* return_)
     {
         sbyte* return_1 = *(sbyte**)(return_);
         return return_1;
     }
 
-    internal unsafe static void edb(msclr.interop.details.qv* return_) => gpz(*(sbyte**)(return_));
+    internal unsafe static void edb(msclr.interop.details.char_buffer* return_) => gpz(*(sbyte**)(return_));
 
     /// <summary>
     /// The buffer comes from gqc and is freed by gpz in edb, so the two calls must stay paired.
     /// </summary>
-    internal unsafe static msclr.interop.details.qv* edc(msclr.interop.details.qv* return_, ulong _size)
+    internal unsafe static msclr.interop.details.char_buffer* edc(msclr.interop.details.char_buffer* return_, ulong _size)
     {
         *(sbyte**)(return_) = (sbyte*)(gqc(_size));
         return return_;

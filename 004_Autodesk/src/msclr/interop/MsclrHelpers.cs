@@ -14,9 +14,9 @@ namespace msclr.interop
     }
 
     // ============================================================================
-    //  pv class
+    //  char_context_node class
     // ============================================================================
-    internal class pv : context_node_base, System.IDisposable
+    internal class char_context_node : context_node_base, System.IDisposable
     {
         private unsafe void CleanUp()
         {
@@ -30,11 +30,11 @@ namespace msclr.interop
             System.GC.KeepAlive(this);
         }
 
-        protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // Both branches release _ptr through FreeNativeString; the flag only changes which
             // path gets there.
-            if (A_0)
+            if (disposing)
             {
                 NativeMethods.FreeNativeString((void*)_ptr);
                 _ptr = null;
@@ -57,11 +57,11 @@ namespace msclr.interop
     }
 
     // ============================================================================
-    //  pw class
+    //  wchar_context_node class
     // ============================================================================
-    internal partial class pw : context_node_base, System.IDisposable
+    internal partial class wchar_context_node : context_node_base, System.IDisposable
     {
-        public unsafe pw(char** _to_object, string _from_object) : base()
+        public unsafe wchar_context_node(char** _to_object, string _from_object) : base()
         {
             // StringToHGlobalUni copies the string as UTF-16 with a trailing null into unmanaged
             // memory. A null string gives IntPtr.Zero, so the caller's pointer is then null. That
@@ -78,11 +78,11 @@ namespace msclr.interop
             this.ReleaseString();
         }
 
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // Both paths perform the same release, so it happens whether or not Dispose was called
             // explicitly.
-            if (A_0)
+            if (disposing)
             {
                 this.ReleaseString();
             }
@@ -128,10 +128,10 @@ namespace msclr.interop
             }
         }
 
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // The nodes are released only on an explicit Dispose; with false nothing is freed.
-            if (A_0)
+            if (disposing)
             {
                 this.Free();
             }

@@ -637,11 +637,11 @@ namespace Autodesk.Mechatronics.Core
             this.DisposeNative();
         }
 		
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Both branches end in DisposeNative, because Free only forwards to it, so the flag
 			// changes nothing here.
-			if (A_0)
+			if (disposing)
 			{
                 this.Free();
 			}
@@ -691,10 +691,10 @@ namespace Autodesk.Mechatronics.Core
             this.DisposeNative();
         }
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Both branches reach DisposeNative, so disposal behaves the same whatever the flag.
-			if (A_0)
+			if (disposing)
 			{
                 this.Free();
 			}

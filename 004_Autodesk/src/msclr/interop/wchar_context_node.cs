@@ -1,6 +1,6 @@
 namespace msclr.interop
 {
-    internal partial class pw
+    internal partial class wchar_context_node
     {
         /// <summary>Frees the string that the constructor copied; a second call frees nothing.</summary>
         private void ReleaseString()
