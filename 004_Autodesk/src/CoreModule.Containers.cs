@@ -65,15 +65,15 @@ internal partial class CoreModule
         etq(h);
     }
 
-    internal static unsafe char* StringData(qr* h)
+    internal static unsafe char* StringData(WideString* h)
     {
-        return edo((rk*)h);
+        return edo((WideStringValue*)h);
     }
 
-    internal static unsafe qr* AssignString(qr* @this, qr* _Right)
+    internal static unsafe WideString* AssignString(WideString* @this, WideString* _Right)
     {
-        qr* result;
-        qr* _Src = _Right;
+        WideString* result;
+        WideString* _Src = _Right;
         // Assigning a string to itself returns early without clearing it, because edr would
         // otherwise empty the source before eds copies from it.
         if (@this != _Src)
@@ -117,7 +117,7 @@ internal partial class CoreModule
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool StringEquals(qr* _Left, qr* _Right)
+    internal static unsafe bool StringEquals(WideString* _Left, WideString* _Right)
     {
         return etr(_Left, _Right);
     }
@@ -138,9 +138,9 @@ internal partial class CoreModule
         *(long*)(long)_It = (long)_Ptr;
     }
 
-    internal static unsafe qr* ForwardString(qr* _Arg)
+    internal static unsafe WideString* ForwardString(WideString* _Arg)
     {
-        qr* _Right = _Arg;
+        WideString* _Right = _Arg;
         return _Right;
     }
 
@@ -262,23 +262,23 @@ internal partial class CoreModule
         return result;
     }
 
-    internal static unsafe qr* MoveString(qr* _Val)
+    internal static unsafe WideString* MoveString(WideString* _Val)
     {
-        qr* _Ty = _Val;
+        WideString* _Ty = _Val;
         return _Ty;
     }
 
-    internal static unsafe void PocsStringAllocator(rn* _Left, rn* _Right)
+    internal static unsafe void PocsStringAllocator(WideCharAllocator* _Left, WideCharAllocator* _Right)
     {
     }
 
-    internal static unsafe qr* MoveStringValue(qr* _Val)
+    internal static unsafe WideString* MoveStringValue(WideString* _Val)
     {
-        qr* _Ty = _Val;
+        WideString* _Ty = _Val;
         return _Ty;
     }
 
-    internal static unsafe void PocmaStringAllocator(rn* _Left, rn* _Right)
+    internal static unsafe void PocmaStringAllocator(WideCharAllocator* _Left, WideCharAllocator* _Right)
     {
     }
 
@@ -463,7 +463,7 @@ internal partial class CoreModule
         return (xt*)@this;
     }
 
-    internal static unsafe qr* AssignCString(qr* __this, char* _Ptr)
+    internal static unsafe WideString* AssignCString(WideString* __this, char* _Ptr)
     {
         ulong _Size;
         // The length comes from edt on _Ptr, so _Ptr must not be null and must end with a
@@ -723,7 +723,7 @@ internal partial class CoreModule
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AllocatorsEqual(rn* _Lhs, rn* _Rhs)
+    internal static unsafe bool AllocatorsEqual(WideCharAllocator* _Lhs, WideCharAllocator* _Rhs)
     {
         // Every string allocator compares equal, so memory from one can be freed through another.
         return true;
@@ -1265,9 +1265,9 @@ internal partial class CoreModule
         gre(_Ptr);
     }
 
-    internal static unsafe rn* ForwardStringAllocator(rn* _Arg)
+    internal static unsafe WideCharAllocator* ForwardStringAllocator(WideCharAllocator* _Arg)
     {
-        rn* _Right = _Arg;
+        WideCharAllocator* _Right = _Arg;
         return _Right;
     }
 

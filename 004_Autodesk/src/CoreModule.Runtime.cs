@@ -29,7 +29,7 @@ internal partial class CoreModule
     /// Multiplies two 32-bit values in 64 bits, so the true product is known before it is narrowed.
     /// On overflow it returns a failure HRESULT and leaves *piResult untouched.
     /// </summary>
-    internal unsafe static int dsp(uint* piResult, uint iLeft, uint iRight)
+    internal unsafe static int UIntMultiply(uint* piResult, uint iLeft, uint iRight)
     {
         int hr = 534;
         int return_;
@@ -286,7 +286,7 @@ internal partial class CoreModule
     /// Turns a failing HRESULT into an MFC exception. The code -2147024882 becomes a memory
     /// exception, and every other code becomes an OLE exception carrying hr.
     /// </summary>
-    internal static void duk(int hr)
+    internal static void ThrowHResult(int hr)
     {
         if (hr == -2147024882)
         {
@@ -305,7 +305,7 @@ internal partial class CoreModule
     /// <summary>
     /// Zero-fills the 40-byte block that backs the critical section before it is initialized.
     /// </summary>
-    internal static unsafe CComCriticalSection* dul(CComCriticalSection* return_)
+    internal static unsafe CComCriticalSection* ConstructCriticalSection(CComCriticalSection* return_)
     { memset(return_, 0, 40ul);
         return return_;
     }
@@ -318,7 +318,7 @@ internal partial class CoreModule
     /// Initializes the critical section. On failure it returns the last Win32 error as an HRESULT.
     /// On success it returns 0.
     /// </summary>
-    internal unsafe static int dun(CComCriticalSection* return_)
+    internal unsafe static int InitCriticalSection(CComCriticalSection* return_)
     {
         int result = 0;
         if (gpu((_RTL_CRITICAL_SECTION*)(return_), 0, 0) == 0)
@@ -334,7 +334,7 @@ internal partial class CoreModule
     /// Deletes the critical section and always reports success. It must not be called twice, or on
     /// a section that was never initialized.
     /// </summary>
-    internal unsafe static int duo(CComCriticalSection* return_)
+    internal unsafe static int TermCriticalSection(CComCriticalSection* return_)
     {
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)(return_));
         int return_1 = 0;
@@ -347,13 +347,13 @@ internal partial class CoreModule
     /// source that yields a null copy means the allocation failed, and that raises a memory
     /// exception.
     /// </summary>
-    internal unsafe static CComBSTR* dva(CComBSTR* return_, CComBSTR* src)
+    internal unsafe static CComBSTR* CopyConstructBstr(CComBSTR* return_, CComBSTR* src)
     {
-         *(char**)(return_) = dvb(src);
+         *(char**)(return_) = CopyBstr(src);
 
         if (*(char**)(src) != null && *(char**)(return_) == null)
         {
-            duk(-2147024882);
+            ThrowHResult(-2147024882);
         }
 
         return return_;
@@ -363,7 +363,7 @@ internal partial class CoreModule
     /// Duplicates a BSTR by its byte length, so embedded nulls and an odd byte count are kept. A
     /// null BSTR gives null.
     /// </summary>
-    internal unsafe static char* dvb(CComBSTR* return_)
+    internal unsafe static char* CopyBstr(CComBSTR* return_)
     {
         char* return_1;
         if (*(char**)(return_) == null)
@@ -380,25 +380,25 @@ internal partial class CoreModule
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool dvc(CComBSTR* return_) => *(char**)(return_) == null;
+    internal unsafe static bool IsBstrNull(CComBSTR* return_) => *(char**)(return_) == null;
 
     /// <summary>
     /// VariantCopy releases whatever return_ already holds before it copies, so return_ must be a
     /// valid, initialized VARIANT.
     /// </summary>
-    internal unsafe static int dwk(CComVariant* return_, tagVARIANT* pSrc)
+    internal unsafe static int CopyVariant(CComVariant* return_, tagVARIANT* pSrc)
     {
         int return_2 = VariantCopy((tagVARIANT*)(return_), pSrc);
         return return_2;
     }
 
-    internal unsafe static void dwo(CNilStringData* return_, IAtlStringMgr* pMgr)
+    internal unsafe static void ConstructNilStringData(CNilStringData* return_, IAtlStringMgr* pMgr)
     {
         *(IAtlStringMgr**)(return_) = pMgr;
         return;
     }
 
-    internal unsafe static CFileTimeSpan* dwp(CFileTimeSpan* return_, CFileTimeSpan* span)
+    internal unsafe static CFileTimeSpan* CopyFileTimeSpan(CFileTimeSpan* return_, CFileTimeSpan* span)
     {
         *(long*)(return_) = *(long*)(span);
 
@@ -421,7 +421,7 @@ internal partial class CoreModule
     /// Move construction. Ownership of the handle passes to return_ and h is cleared, so only one
     /// object closes it.
     /// </summary>
-    internal unsafe static CHandle* dws(CHandle* return_, CHandle* h)
+    internal unsafe static CHandle* MoveConstructHandle(CHandle* return_, CHandle* h)
     {
         *(void**)(return_) = (void*)(0);
         *(void**)(return_) = *(void**)(h);
@@ -429,7 +429,7 @@ internal partial class CoreModule
         return return_;
     }
 
-    internal unsafe static void dwt(CHandle* return_, void* h)
+    internal unsafe static void ConstructHandle(CHandle* return_, void* h)
     {
         *(void**)(return_) = h;
     }
@@ -437,7 +437,7 @@ internal partial class CoreModule
     /// <summary>
     /// Detaches the handle. The caller becomes the owner, and return_ no longer refers to it.
     /// </summary>
-    internal unsafe static void* dwu(CHandle* return_)
+    internal unsafe static void* DetachHandle(CHandle* return_)
     {
         void* return_1 = *(void**)(return_);
         *(void**)(return_) = (void*)(0);
@@ -476,12 +476,12 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static void dyo(exception_ptr* return_)
+    internal unsafe static void DestroyExceptionPtr(exception_ptr* return_)
     {
         __ExceptionPtrDestroy((void*)(return_));
     }
 
-    internal unsafe static _Iterator_base12* dyx(_Iterator_base12* return_, _Iterator_base12* _Right)
+    internal unsafe static _Iterator_base12* CopyIteratorBase(_Iterator_base12* return_, _Iterator_base12* _Right)
     {
         *(long*)(return_) = *(long*)(_Right);
         return return_;
@@ -496,7 +496,7 @@ internal partial class CoreModule
     /// Adds two 64-bit values with an overflow check. On failure *ptResult is not written and a
     /// failure HRESULT is returned.
     /// </summary>
-    internal unsafe static int dyz(ulong* ptResult, ulong tLeft, ulong tRight)
+    internal unsafe static int ULongAdd(ulong* ptResult, ulong tLeft, ulong tRight)
     {
         int hr = 534;
         int return_;
@@ -519,7 +519,7 @@ internal partial class CoreModule
     /// <summary>
     /// Multiplies two 64-bit values with an overflow check. On failure *ptResult is left unchanged.
     /// </summary>
-    internal unsafe static int dza(ulong* ptResult, ulong tLeft, ulong tRight)
+    internal unsafe static int ULongMultiply(ulong* ptResult, ulong tLeft, ulong tRight)
     {
         int hr = 534;
         int return_;
@@ -550,7 +550,7 @@ internal partial class CoreModule
     /// Signed add check that only guards the upper bound. With a negative tLeft, 2147483647 - tLeft
     /// itself overflows int.
     /// </summary>
-    internal unsafe static int dzb(int* ptResult, int tLeft, int tRight)
+    internal unsafe static int IntAdd(int* ptResult, int tLeft, int tRight)
     {
         int hr = 534;
         int return_;
@@ -574,7 +574,7 @@ internal partial class CoreModule
     /// work. For example, n = 13 and nAlign = 8 give 16. nAlign = 0 makes the mask 0, so the result
     /// is 0.
     /// </summary>
-    internal static int dzc(int n, uint nAlign)
+    internal static int AlignUp(int n, uint nAlign)
     {
         int return_ = n + (int)((nAlign - 1)) & ~(int)((nAlign - 1));
         return return_;
@@ -584,7 +584,7 @@ internal partial class CoreModule
     /// 32-bit add check. The uint operands are widened against the long constant, so the
     /// subtraction cannot wrap.
     /// </summary>
-    internal unsafe static int dzd(uint* ptResult, uint tLeft, uint tRight)
+    internal unsafe static int UIntAdd(uint* ptResult, uint tLeft, uint tRight)
     {
         int hr = 534;
         int return_;
@@ -783,7 +783,7 @@ internal partial class CoreModule
     /// Releases the held buffer to the caller and clears the holder, so the holder will not free
     /// it.
     /// </summary>
-    internal unsafe static sbyte* ecz(msclr.interop.details.char_buffer* return_)
+    internal unsafe static sbyte* ReleaseCharBuffer(msclr.interop.details.char_buffer* return_)
     {
         sbyte* return_2 = *(sbyte**)(return_);
         *(sbyte**)(return_) = (sbyte*)(0);
@@ -794,18 +794,19 @@ internal partial class CoreModule
     /// <summary>
     /// Returns the held buffer without giving up ownership.
     /// </summary>
-    internal unsafe static sbyte* eda(msclr.interop.details.char_buffer* return_)
+    internal unsafe static sbyte* GetCharBuffer(msclr.interop.details.char_buffer* return_)
     {
         sbyte* return_1 = *(sbyte**)(return_);
         return return_1;
     }
 
-    internal unsafe static void edb(msclr.interop.details.char_buffer* return_) => gpz(*(sbyte**)(return_));
+    internal unsafe static void FreeCharBuffer(msclr.interop.details.char_buffer* return_) => gpz(*(sbyte**)(return_));
 
     /// <summary>
-    /// The buffer comes from gqc and is freed by gpz in edb, so the two calls must stay paired.
+    /// The buffer comes from gqc and is freed by gpz in FreeCharBuffer, so the two calls must stay
+    /// paired.
     /// </summary>
-    internal unsafe static msclr.interop.details.char_buffer* edc(msclr.interop.details.char_buffer* return_, ulong _size)
+    internal unsafe static msclr.interop.details.char_buffer* AllocateCharBuffer(msclr.interop.details.char_buffer* return_, ulong _size)
     {
         *(sbyte**)(return_) = (sbyte*)(gqc(_size));
         return return_;
@@ -816,14 +817,14 @@ internal partial class CoreModule
        
     }
 
-    internal unsafe static void edg(rk* return_)
+    internal unsafe static void edg(WideStringValue* return_)
     {
        
     }
 
-    internal unsafe static rn* edh(rn* _Arg)
+    internal unsafe static WideCharAllocator* edh(WideCharAllocator* _Arg)
     {
-        rn* return_ = _Arg;
+        WideCharAllocator* return_ = _Arg;
         return return_;
     }
 
@@ -833,33 +834,33 @@ internal partial class CoreModule
         return return_;
     }
 
-    internal unsafe static void edn(rk._Bxty* return_)
+    internal unsafe static void edn(WideStringValue._Bxty* return_)
     {
        
     }
 
-    internal unsafe static rn* edp(rn* return_, rn* _Al) 
+    internal unsafe static WideCharAllocator* edp(WideCharAllocator* return_, WideCharAllocator* _Al) 
     {
-    rn* return_2 = return_;
+    WideCharAllocator* return_2 = return_;
         return return_2;
     }
 
-    internal unsafe static rn* edq(qr* return_) => (rn*)(return_);
+    internal unsafe static WideCharAllocator* edq(WideString* return_) => (WideCharAllocator*)(return_);
 
-    internal unsafe static rn* ixe(qr* A_0) => (rn*)(A_0);
+    internal unsafe static WideCharAllocator* ixe(WideString* A_0) => (WideCharAllocator*)(A_0);
 
-    internal unsafe static rn* edu(rn* return_)
+    internal unsafe static WideCharAllocator* edu(WideCharAllocator* return_)
     {
         return return_;
     }
 
-    internal unsafe static rn* edu(rn* return_, rn* A_0) => return_;
+    internal unsafe static WideCharAllocator* edu(WideCharAllocator* return_, WideCharAllocator* A_0) => return_;
 
     internal unsafe static rm* edv(rm* return_, rm* A_0) => return_;
 
-    internal unsafe static rn* edw(rn* _Arg)
+    internal unsafe static WideCharAllocator* edw(WideCharAllocator* _Arg)
     {
-        rn* return_ = _Arg;
+        WideCharAllocator* return_ = _Arg;
         return return_;
     }
 
@@ -867,11 +868,11 @@ internal partial class CoreModule
     /// The capacity is raised by one around the allocation to make room for the terminating
     /// character. It is then lowered again, so the caller still sees the usable length.
     /// </summary>
-    internal unsafe static char* edx(rn* _Al, ulong* _Capacity)
+    internal unsafe static char* AllocateForCapacity(WideCharAllocator* _Al, ulong* _Capacity)
     {
       *(ulong*)(_Capacity) = *(ulong*)(_Capacity) + 1;
        char* return_ = (char*)(0);
-        return_ = eez(_Al, *(ulong*)(_Capacity));
+        return_ = AllocateChars(_Al, *(ulong*)(_Capacity));
         *(ulong*)(_Capacity) = *(ulong*)(_Capacity) - 1;
        char* return_1 = return_;
         return return_1;
@@ -888,9 +889,9 @@ internal partial class CoreModule
         return return_;
     }
 
-    internal unsafe static rk* eea(rk* _Val) 
+    internal unsafe static WideStringValue* eea(WideStringValue* _Val) 
     {
-    rk* return_ = _Val;
+    WideStringValue* return_ = _Val;
         return return_;
     }
 
@@ -899,16 +900,16 @@ internal partial class CoreModule
         *(char**)(_Obj) = *(char**)(return_);
     }
 
-    internal unsafe static rn* eec(rg* return_) => (rn*)(return_);
+    internal unsafe static WideCharAllocator* eec(rg* return_) => (WideCharAllocator*)(return_);
 
-    internal unsafe static rn* ixf(rg* A_0) => (rn*)(A_0);
+    internal unsafe static WideCharAllocator* ixf(rg* A_0) => (WideCharAllocator*)(A_0);
 
-    internal unsafe static void eed(rk._Bxty* return_)
+    internal unsafe static void eed(WideStringValue._Bxty* return_)
     {
        
     }
 
-    internal unsafe static void eee(rk* return_)
+    internal unsafe static void eee(WideStringValue* return_)
     {
        
     }
@@ -916,7 +917,7 @@ internal partial class CoreModule
     /// <summary>
     /// Returns the pointer to the larger value. When the two are equal it returns _Left.
     /// </summary>
-    internal unsafe static ulong* eeh(ulong* _Left, ulong* _Right)
+    internal unsafe static ulong* MaxOf(ulong* _Left, ulong* _Right)
     {
        ulong* return_ = (*(ulong*)(_Left) < *(ulong*)(_Right)) ?
 
@@ -925,7 +926,7 @@ internal partial class CoreModule
         return return_;
     }
 
-    internal unsafe static void eei(qr* return_, qr* _Right)
+    internal unsafe static void eei(WideString* return_, WideString* _Right)
     {
        
     }
@@ -934,16 +935,16 @@ internal partial class CoreModule
     /// _Count is in characters, so the byte count is twice it. The ranges must not overlap, because
     /// memcpy is used.
     /// </summary>
-    internal unsafe static char* eem(char* _First1, char* _First2, ulong _Count)
+    internal unsafe static char* CopyChars(char* _First1, char* _First2, ulong _Count)
     {
         memcpy(_First1, _First2, _Count * 2);
        char* return_ = _First1;
         return return_;
     }
 
-    internal unsafe static void een(char* _Left, char* _Right) => *(Char*)(_Left) = *(Char*)(_Right);
+    internal unsafe static void AssignChar(char* _Left, char* _Right) => *(Char*)(_Left) = *(Char*)(_Right);
 
-    internal unsafe static char* eeo(rn* _Al, ulong* _Count) => eez(_Al, *(ulong*)(_Count));
+    internal unsafe static char* eeo(WideCharAllocator* _Al, ulong* _Count) => AllocateChars(_Al, *(ulong*)(_Count));
 
     internal unsafe static char** eep(char** _Val)
     {
@@ -978,14 +979,14 @@ internal partial class CoreModule
     /// <summary>
     /// Returns the pointer to the smaller value. When the two are equal it returns _Left.
     /// </summary>
-    internal unsafe static ulong* eeu(ulong* _Left, ulong* _Right)
+    internal unsafe static ulong* MinOf(ulong* _Left, ulong* _Right)
     {
         ulong* return_ = (*(ulong*)(_Right) < *(ulong*)(_Left)) ? _Right : _Left;
 
         return return_;
     }
 
-    internal unsafe static ulong eew(rn* return_)
+    internal unsafe static ulong eew(WideCharAllocator* return_)
     {
         ulong return_2 = 9223372036854775807;
         return return_2;
@@ -995,7 +996,7 @@ internal partial class CoreModule
     /// Allocates storage for _Count 2-byte characters. Counts above long.MaxValue go to ece before
     /// the byte size is computed, because _Count * 2 would wrap.
     /// </summary>
-    internal unsafe static char* eez(rn* return_, ulong _Count)
+    internal unsafe static char* AllocateChars(WideCharAllocator* return_, ulong _Count)
     {
         if (_Count > 9223372036854775807L)
         {
@@ -1024,9 +1025,9 @@ internal partial class CoreModule
     }
 
     /// <summary>
-    /// The same size split as eez, applied to a byte count that has already been computed.
+    /// The same size split as AllocateChars, applied to a byte count that has already been computed.
     /// </summary>
-    internal unsafe static void* efa(ulong _Bytes)
+    internal unsafe static void* AllocateBytes(ulong _Bytes)
     {
         void* return_;
         if (_Bytes == 0)
@@ -1047,10 +1048,10 @@ internal partial class CoreModule
     }
 
     /// <summary>
-    /// Converts a character count to a byte count. The same limit as eez applies, so the doubling
-    /// cannot wrap.
+    /// Converts a character count to a byte count. The same limit as AllocateChars applies, so the
+    /// doubling cannot wrap.
     /// </summary>
-    internal static ulong efb(ulong _Count)
+    internal static ulong CharsToBytes(ulong _Count)
     {
         if (_Count > 9223372036854775807L)
         {
@@ -1370,7 +1371,7 @@ internal partial class CoreModule
     /// Builds a managed string from a native character buffer. new string takes an int length, so
     /// counts above int.MaxValue are refused with an exception instead of being truncated.
     /// </summary>
-    internal unsafe static string eli(char* _src, ulong _count) 
+    internal unsafe static string StringFromChars(char* _src, ulong _count) 
     {
         if (_count > 2147483647)
         {
@@ -1382,7 +1383,7 @@ internal partial class CoreModule
         return return_;
     }
 
-    internal unsafe static string ecy(qr* _from_obj)
+    internal unsafe static string ToManagedString(WideString* _from_obj)
     {
         string return_ = elj(_from_obj);
         return return_;
@@ -1393,10 +1394,10 @@ internal partial class CoreModule
     /// to gqm.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool eln(MechatronicsAppAutomation* return_, td* spApp, ElecDezn.DesignType designType) 
+    internal unsafe static bool IsDesignOfType(MechatronicsAppAutomation* return_, td* spApp, ElecDezn.DesignType designType) 
     {
         bool return_2;
-        if (eml(spApp, null))
+        if (IsApplicationNull(spApp, null))
         {
 
             return_2 = false;
@@ -1440,7 +1441,7 @@ internal partial class CoreModule
         }
     }
 
-    internal unsafe static MechatronicsApplication* emk(td* return_) => *(MechatronicsApplication**)(return_);
+    internal unsafe static MechatronicsApplication* GetHeldApplication(td* return_) => *(MechatronicsApplication**)(return_);
 
     internal unsafe static ElecDezn.WireDir* emo(vk* _Tuple) => (ElecDezn.WireDir*)(_Tuple);
 
@@ -1448,7 +1449,7 @@ internal partial class CoreModule
     /// True when the held application pointer is null. The second argument is ignored.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool eml(td* _Left, void* __unnamed001) 
+    internal unsafe static bool IsApplicationNull(td* _Left, void* __unnamed001) 
     {
         bool return_ = *(MechatronicsApplication**)(_Left) == null;
 
@@ -1456,13 +1457,13 @@ internal partial class CoreModule
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool emp(qr* _Left, char* _Right) => etr(_Left, _Right);
+    internal unsafe static bool StringEqualsChars(WideString* _Left, char* _Right) => etr(_Left, _Right);
 
     /// <summary>
     /// The negation of etr, so it is true when the two values differ.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool emq(qr* _Left, qr* _Right)
+    internal unsafe static bool StringNotEquals(WideString* _Left, WideString* _Right)
     {
         bool return_ = !etr(_Left, _Right);
 
@@ -1473,7 +1474,7 @@ internal partial class CoreModule
     /// The negation of epy.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool emr(te* _Left, te* _Right)
+    internal unsafe static bool PinVectorsDiffer(te* _Left, te* _Right)
     {
         bool return_ = !epy(_Left, _Right);
 
@@ -1487,7 +1488,7 @@ internal partial class CoreModule
     internal unsafe static ulong* ena(vm* _Tuple) => (ulong*)(_Tuple);
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool enc(wt* _Left, wt* _Right)
+    internal unsafe static bool ListIteratorsDiffer(wt* _Left, wt* _Right)
     {
         bool return_ = *(ElecDezn.DifferenceUtil.NetAdjustment**)(_Left) != *(ElecDezn.DifferenceUtil.NetAdjustment**)(_Right);
 
@@ -1498,7 +1499,7 @@ internal partial class CoreModule
     /// Looks up _Keyval and stores the resulting node in _Result, which is returned so calls can be
     /// chained.
     /// </summary>
-    internal unsafe static wt* end(wr* return_, wt* _Result, uint* _Keyval) 
+    internal unsafe static wt* ListFind(wr* return_, wt* _Result, uint* _Keyval) 
     {
         *(wz**)(_Result) = eqh((xa*)(return_), _Keyval);
         wt* return_2 = _Result;
@@ -1533,7 +1534,7 @@ internal partial class CoreModule
     internal unsafe static wu* eni(wo* return_) => (wu*)(*(byte**)(return_) + 28);
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool enj(wv* _Left, wv* _Right)
+    internal unsafe static bool TreeIteratorsDiffer(wv* _Left, wv* _Right)
     {
         bool return_ = *(long*)(_Left) != *(long*)(_Right);
 
@@ -1544,7 +1545,7 @@ internal partial class CoreModule
     /// Looks up _Keyval and stores the resulting node in _Result, which is returned so calls can be
     /// chained.
     /// </summary>
-    internal unsafe static wo* enk(ww* return_, wo* _Result, uint* _Keyval) 
+    internal unsafe static wo* TreeFind(ww* return_, wo* _Result, uint* _Keyval) 
     {
         *(xb**)(_Result) = eqj((xc*)(return_), _Keyval);
         wo* return_2 = _Result;
@@ -1567,7 +1568,7 @@ internal partial class CoreModule
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool enq(vv* _Left, vv* _Right)
+    internal unsafe static bool WireIteratorsEqual(vv* _Left, vv* _Right)
     {
         bool return_ = *(WireInfo**)(_Left) == *(WireInfo**)(_Right);
 
@@ -1575,7 +1576,7 @@ internal partial class CoreModule
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool enr(wx* _Left, wx* _Right)
+    internal unsafe static bool VectorIteratorsDiffer(wx* _Left, wx* _Right)
     {
         bool return_ = *(long*)(_Left) != *(long*)(_Right);
 
@@ -1585,7 +1586,7 @@ internal partial class CoreModule
     /// <summary>
     /// Moves to the next element, with elements 24 bytes apart. There is no bounds check.
     /// </summary>
-    internal unsafe static wp* ens(wp* return_)
+    internal unsafe static wp* AdvanceVectorIterator(wp* return_)
     {
       *(byte**)(return_) = *(byte**)(return_) + 24;
         wp* return_1 = return_;
@@ -1650,7 +1651,7 @@ internal partial class CoreModule
     /// <summary>
     /// Indexes the array with a 24-byte stride. _Pos is not range checked.
     /// </summary>
-    internal unsafe static vm* eor(ta* return_, ulong _Pos) => (vm*)(*(byte**)(return_) + (long)(_Pos * 24));
+    internal unsafe static vm* VmAt(ta* return_, ulong _Pos) => (vm*)(*(byte**)(return_) + (long)(_Pos * 24));
 
     internal unsafe static void eou(ta* return_, vm* _Val)
     {
@@ -1667,5 +1668,5 @@ internal partial class CoreModule
     /// <summary>
     /// Indexes the array with a 24-byte stride. _Pos is not range checked.
     /// </summary>
-    internal unsafe static vk* eox(sz* return_, ulong _Pos) => (vk*)(*(byte**)(return_) + (long)(_Pos * 24));
+    internal unsafe static vk* VkAt(sz* return_, ulong _Pos) => (vk*)(*(byte**)(return_) + (long)(_Pos * 24));
 }

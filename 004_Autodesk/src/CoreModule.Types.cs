@@ -54,11 +54,11 @@ internal struct dw { }
 internal struct exception_ptr { }
 internal struct gl { }
 internal struct piecewise_construct_t { }
-internal struct qr { }
+internal struct WideString { }
 internal struct rg { }
-internal struct rk { internal struct _Bxty { } }
+internal struct WideStringValue { internal struct _Bxty { } }
 internal struct rm { }
-internal struct rn { }
+internal struct WideCharAllocator { }
 internal struct sz { }
 internal struct ta { }
 internal struct tagVARIANT { }
