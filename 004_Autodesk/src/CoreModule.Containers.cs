@@ -44,7 +44,7 @@ internal partial class CoreModule
         // Each element is an 8-byte device pointer, so the slot for index _Pos sits at the data
         // pointer plus _Pos * 8; for _Pos = 3 that is an offset of 24 bytes. No bounds check is
         // made, so _Pos must be below the element count.
-        return (ElecDezn.ElecDevice**)(*(long*)(zc*)h + (long)(_Pos * 8uL));
+        return (ElecDezn.ElecDevice**)(*(long*)h + (long)(_Pos * 8uL));
     }
 
     internal static unsafe void DestroyDeviceVector(tb* h)
@@ -57,7 +57,7 @@ internal partial class CoreModule
         // Pin slots are 8 bytes apart, so index 5 lands 40 bytes past the data pointer. The
         // address is returned cast to DevicePin*, and _Pos is not checked against the element
         // count.
-        return (ElecDezn.DevicePin*)(*(long*)(aao*)h + (long)(_Pos * 8uL));
+        return (ElecDezn.DevicePin*)(*(long*)h + (long)(_Pos * 8uL));
     }
 
     internal static unsafe void DestroyPinVector(te* h)
@@ -94,25 +94,25 @@ internal partial class CoreModule
 
     internal static unsafe wt* ConstructListIterator(wt* __this, wz* _Pnode, xa* _Plist)
     {
-        *(long*)(long)__this = (long)_Pnode;
+        *(long*)__this = (long)_Pnode;
         return __this;
     }
 
     internal static unsafe wo* ConstructTreeIterator(wo* __this, xb* _Pnode, xc* _Plist)
     {
-        *(long*)(long)__this = (long)_Pnode;
+        *(long*)__this = (long)_Pnode;
         return __this;
     }
 
     internal static unsafe wp* ConstructVectorIterator(wp* __this, vk* _Parg, _Container_base0* _Pvector)
     {
-        *(long*)(long)__this = (long)_Parg;
+        *(long*)__this = (long)_Parg;
         return __this;
     }
 
     internal static unsafe wv* ConstructConstTreeIterator(wv* __this, xb* _Pnode, xc* _Plist)
     {
-        *(long*)(long)__this = (long)_Pnode;
+        *(long*)__this = (long)_Pnode;
         return __this;
     }
 
@@ -135,7 +135,7 @@ internal partial class CoreModule
         WireInfo* _Ptr;
         WireInfo* _Src = *_UIt;
         _Ptr = _Src;
-        *(long*)(long)_It = (long)_Ptr;
+        *(long*)_It = (long)_Ptr;
     }
 
     internal static unsafe WideString* ForwardString(WideString* _Arg)
@@ -290,7 +290,7 @@ internal partial class CoreModule
 
     internal static unsafe xw* ConstructListConstIterator(xw* __this, wz* _Pnode, xa* _Plist)
     {
-        *(long*)(long)__this = (long)_Pnode;
+        *(long*)__this = (long)_Pnode;
         return __this;
     }
 
@@ -299,7 +299,7 @@ internal partial class CoreModule
     {
         // Two list iterators are equal when they point at the same node; only the stored pointer
         // is compared.
-        return *(long*)(long)@this == *(long*)(long)_Right;
+        return *(long*)@this == *(long*)_Right;
     }
 
     internal static unsafe xa* GetListAllocator(wr* @this)
@@ -314,7 +314,7 @@ internal partial class CoreModule
 
     internal static unsafe xy* ConstructTreeUncheckedIterator(xy* __this, xb* _Pnode, xc* _Plist)
     {
-        *(long*)(long)__this = (long)_Pnode;
+        *(long*)__this = (long)_Pnode;
         return __this;
     }
 
@@ -322,7 +322,7 @@ internal partial class CoreModule
     {
         // The element value starts 28 bytes into the node that the iterator's first 8 bytes point
         // to. That offset depends on the node layout and must change if the node layout changes.
-        return (wu*)(*(long*)(long)@this + 28L);
+        return (wu*)(*(long*)@this + 28L);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -330,7 +330,7 @@ internal partial class CoreModule
     {
         // Two tree iterators are equal when their node pointers match; the list that owns the node
         // is not compared.
-        return *(long*)(long)@this == *(long*)(long)_Right;
+        return *(long*)@this == *(long*)_Right;
     }
 
     internal static unsafe wv* TreeIteratorIncrement(wv* @this)
@@ -370,7 +370,7 @@ internal partial class CoreModule
 
     internal static unsafe WireInfo* WireIteratorPointer(vv* @this)
     {
-        return *(WireInfo**)(long)@this;
+        return *(WireInfo**)@this;
     }
 
     internal static unsafe void CompareWireIterators(vv* @this, vv* _Right)
@@ -379,7 +379,7 @@ internal partial class CoreModule
 
     internal static unsafe yd* ConstructNullPointer(yd* __this)
     {
-        *(long*)(long)__this = 0L;
+        *(long*)__this = 0L;
         return __this;
     }
 
@@ -387,23 +387,23 @@ internal partial class CoreModule
     internal static unsafe bool VectorIteratorEquals(wx* @this, wx* _Right)
     {
         // Two vector iterators are equal only when both hold the same element address.
-        return *(long*)(long)@this == *(long*)(long)_Right;
+        return *(long*)@this == *(long*)_Right;
     }
 
     internal static unsafe wx* VectorIteratorIncrement(wx* @this)
     {
-        *(long*)(long)@this = *(long*)(long)@this + 24L;
+        *(long*)@this = *(long*)@this + 24L;
         return @this;
     }
 
     internal static unsafe vk* VectorIteratorValue(wx* @this)
     {
-        return *(vk**)(long)@this;
+        return *(vk**)@this;
     }
 
     internal static unsafe wx* ConstructVectorConstIterator(wx* __this, vk* _Parg, _Container_base0* _Pvector)
     {
-        *(long*)(long)__this = (long)_Parg;
+        *(long*)__this = (long)_Parg;
         return __this;
     }
 
@@ -435,7 +435,7 @@ internal partial class CoreModule
 
     internal static unsafe MechatronicsApplication* GetApplication(tx* @this)
     {
-        return *(MechatronicsApplication**)(long)@this;
+        return *(MechatronicsApplication**)@this;
     }
 
     internal static unsafe xo* GetVmVectorAllocator(ta* @this)
@@ -529,7 +529,7 @@ internal partial class CoreModule
 
     internal static unsafe yi* ConstructNullHolder(yi* __this)
     {
-        *(long*)(long)__this = 0L;
+        *(long*)__this = 0L;
         return __this;
     }
 
@@ -539,7 +539,7 @@ internal partial class CoreModule
         yk* result;
         uint* _Src;
         _Src = _Arg;
-        *(long*)(long)__this = (long)_Src;
+        *(long*)__this = (long)_Src;
         result = __this;
         return result;
     }
@@ -753,7 +753,7 @@ internal partial class CoreModule
     internal static unsafe wu* ConstTreeIteratorValue(wv* @this)
     {
         // Uses the same 28-byte node offset as TreeIteratorValue and has to stay in step with it.
-        return (wu*)(*(long*)(long)@this + 28L);
+        return (wu*)(*(long*)@this + 28L);
     }
 
     internal static unsafe xc* GetTreeAllocatorConst(ww* @this)
@@ -809,18 +809,18 @@ internal partial class CoreModule
     internal static unsafe void SetWireIterator(vv* @this, WireInfo* _It)
     {
         WireInfo* _Src = _It;
-        *(long*)(long)@this = (long)_Src;
+        *(long*)@this = (long)_Src;
     }
 
     internal static unsafe vv* ConstructWireIterator(vv* __this, WireInfo* _Parg, _Container_base0* _Pvector)
     {
-        *(long*)(long)__this = (long)_Parg;
+        *(long*)__this = (long)_Parg;
         return __this;
     }
 
     internal static unsafe zg* ConstructEmptyGuard(zg* __this)
     {
-        *(long*)(long)__this = 0L;
+        *(long*)__this = 0L;
         return __this;
     }
 
@@ -1078,7 +1078,7 @@ internal partial class CoreModule
     {
         uint* _Src;
         _Src = _This_arg;
-        *(long*)(long)@this = (long)_Src;
+        *(long*)@this = (long)_Src;
         return @this;
     }
 

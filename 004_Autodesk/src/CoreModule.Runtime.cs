@@ -9,8 +9,7 @@ internal partial class CoreModule
 {
     internal unsafe static void* @new(ulong __unnamed000, void* _Where, o.__clr_placement_new_t __unnamed002)
     {
-        void* return_value = _Where;
-        return return_value;
+        return _Where;
     }
 
     internal static int HRESULT_FROM_WIN32(uint x)
@@ -21,8 +20,7 @@ internal partial class CoreModule
         // failure bit. For example, 5 becomes 0x80070005.
         uint x2 = ((int)(x) <= 0) ? x : ((x & 65535) | 458752 | 0x80000000);
 
-        int return_ = (int)(x2);
-        return return_;
+        return (int)(x2);
     }
 
     /// <summary>
@@ -32,29 +30,29 @@ internal partial class CoreModule
     internal unsafe static int UIntMultiply(uint* piResult, uint iLeft, uint iRight)
     {
         int hr = 534;
-        int return_;
+        int result;
         ulong ullTemp = (iLeft) * ((ulong)(iRight));
         // Any product above uint.MaxValue cannot fit in *piResult. For example, 65536 * 65536 =
         // 4294967296 is rejected.
-        if (ullTemp > 4294967295L)
+        if (ullTemp > uint.MaxValue)
         {
 
             // Applies the same Win32-to-HRESULT mapping as HRESULT_FROM_WIN32 to the fixed code in
             // hr.
-            return_ = ((int)(hr) <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
+            result = (hr <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
         }
         else
         {
-            *(uint*)(piResult) = (uint)(ullTemp);
-            return_ = 0;
+            *piResult = (uint)(ullTemp);
+            result = 0;
         }
 
-        return return_;
+        return result;
     }
 
-    internal unsafe static cb* dsq(cb* return_, char* A_0)
+    internal unsafe static cb* dsq(cb* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dsr()
@@ -62,9 +60,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cd* dss(cd* return_, char* A_0)
+    internal unsafe static cd* dss(cd* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dst()
@@ -72,9 +70,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cf* dsu(cf* return_, char* A_0)
+    internal unsafe static cf* dsu(cf* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dsv()
@@ -82,9 +80,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static ch* dsw(ch* return_, char* A_0)
+    internal unsafe static ch* dsw(ch* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dsx()
@@ -92,9 +90,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cj* dsy(cj* return_, char* A_0)
+    internal unsafe static cj* dsy(cj* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dsz()
@@ -102,9 +100,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cl* dta(cl* return_, char* A_0)
+    internal unsafe static cl* dta(cl* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtb()
@@ -112,9 +110,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cn* dtc(cn* return_, char* A_0)
+    internal unsafe static cn* dtc(cn* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtd()
@@ -122,9 +120,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cq* dte(cq* return_, char* A_0)
+    internal unsafe static cq* dte(cq* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtf()
@@ -132,9 +130,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cs* dtg(cs* return_, char* A_0)
+    internal unsafe static cs* dtg(cs* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dth()
@@ -142,9 +140,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cu* dti(cu* return_, char* A_0)
+    internal unsafe static cu* dti(cu* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtj()
@@ -152,9 +150,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cw* dtk(cw* return_, char* A_0)
+    internal unsafe static cw* dtk(cw* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtl()
@@ -162,9 +160,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static cy* dtm(cy* return_, char* A_0)
+    internal unsafe static cy* dtm(cy* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtn()
@@ -172,9 +170,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static da* dto(da* return_, char* A_0)
+    internal unsafe static da* dto(da* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtp()
@@ -182,9 +180,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dc* dtq(dc* return_, char* A_0)
+    internal unsafe static dc* dtq(dc* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtr()
@@ -192,9 +190,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static de* dts(de* return_, char* A_0)
+    internal unsafe static de* dts(de* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtt()
@@ -202,9 +200,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dh* dtu(dh* return_, char* A_0)
+    internal unsafe static dh* dtu(dh* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtv()
@@ -212,9 +210,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dj* dtw(dj* return_, char* A_0)
+    internal unsafe static dj* dtw(dj* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtx()
@@ -222,9 +220,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dl* dty(dl* return_, char* A_0)
+    internal unsafe static dl* dty(dl* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dtz()
@@ -232,9 +230,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dn* dua(dn* return_, char* A_0)
+    internal unsafe static dn* dua(dn* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dub()
@@ -242,9 +240,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dq* duc(dq* return_, char* A_0)
+    internal unsafe static dq* duc(dq* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void dud()
@@ -252,9 +250,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static ds* due(ds* return_, char* A_0)
+    internal unsafe static ds* due(ds* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void duf()
@@ -262,9 +260,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static du* dug(du* return_, char* A_0)
+    internal unsafe static du* dug(du* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void duh()
@@ -272,9 +270,9 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static dw* dui(dw* return_, char* A_0)
+    internal unsafe static dw* dui(dw* @this, char* A_0)
     {
-        return return_;
+        return @this;
     }
 
     internal static void duj()
@@ -305,12 +303,12 @@ internal partial class CoreModule
     /// <summary>
     /// Zero-fills the 40-byte block that backs the critical section before it is initialized.
     /// </summary>
-    internal static unsafe CComCriticalSection* ConstructCriticalSection(CComCriticalSection* return_)
-    { memset(return_, 0, 40ul);
-        return return_;
+    internal static unsafe CComCriticalSection* ConstructCriticalSection(CComCriticalSection* @this)
+    { memset(@this, 0, 40ul);
+        return @this;
     }
 
-    internal unsafe static void dum(CComCriticalSection* return_)
+    internal unsafe static void dum(CComCriticalSection* @this)
     {
     }
 
@@ -318,10 +316,10 @@ internal partial class CoreModule
     /// Initializes the critical section. On failure it returns the last Win32 error as an HRESULT.
     /// On success it returns 0.
     /// </summary>
-    internal unsafe static int InitCriticalSection(CComCriticalSection* return_)
+    internal unsafe static int InitCriticalSection(CComCriticalSection* @this)
     {
         int result = 0;
-        if (gpu((_RTL_CRITICAL_SECTION*)(return_), 0, 0) == 0)
+        if (gpu((_RTL_CRITICAL_SECTION*)(@this), 0, 0) == 0)
         {
             uint dwErr = GetLastError();
             result = ((int)(dwErr) <= 0) ? (int)(dwErr) : (int)((dwErr & 65535) | 458752 | 0x80000000);
@@ -334,120 +332,116 @@ internal partial class CoreModule
     /// Deletes the critical section and always reports success. It must not be called twice, or on
     /// a section that was never initialized.
     /// </summary>
-    internal unsafe static int TermCriticalSection(CComCriticalSection* return_)
+    internal unsafe static int TermCriticalSection(CComCriticalSection* @this)
     {
-        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)(return_));
-        int return_1 = 0;
-
-        return return_1;
+        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)(@this));
+        return 0;
     }
 
     /// <summary>
-    /// Copies a BSTR into return_. A null source gives a null copy and is not an error. A non-null
+    /// Copies a BSTR into this one. A null source gives a null copy and is not an error. A non-null
     /// source that yields a null copy means the allocation failed, and that raises a memory
     /// exception.
     /// </summary>
-    internal unsafe static CComBSTR* CopyConstructBstr(CComBSTR* return_, CComBSTR* src)
+    internal unsafe static CComBSTR* CopyConstructBstr(CComBSTR* @this, CComBSTR* src)
     {
-         *(char**)(return_) = CopyBstr(src);
+         *(char**)(@this) = CopyBstr(src);
 
-        if (*(char**)(src) != null && *(char**)(return_) == null)
+        if (*(char**)(src) != null && *(char**)(@this) == null)
         {
             ThrowHResult(-2147024882);
         }
 
-        return return_;
+        return @this;
     }
 
     /// <summary>
     /// Duplicates a BSTR by its byte length, so embedded nulls and an odd byte count are kept. A
     /// null BSTR gives null.
     /// </summary>
-    internal unsafe static char* CopyBstr(CComBSTR* return_)
+    internal unsafe static char* CopyBstr(CComBSTR* @this)
     {
-        char* return_1;
-        if (*(char**)(return_) == null)
+        char* result;
+        if (*(char**)(@this) == null)
         {
-            return_1 = null;
+            result = null;
         }
         else
         {
-            uint len = SysStringByteLen(*(char**)(return_));
-            return_1 = SysAllocStringByteLen(*(char**)(return_), len);
+            uint len = SysStringByteLen(*(char**)(@this));
+            result = SysAllocStringByteLen(*(char**)(@this), len);
         }
 
-        return return_1;
+        return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsBstrNull(CComBSTR* return_) => *(char**)(return_) == null;
+    internal unsafe static bool IsBstrNull(CComBSTR* @this) => *(char**)(@this) == null;
 
     /// <summary>
-    /// VariantCopy releases whatever return_ already holds before it copies, so return_ must be a
+    /// VariantCopy releases whatever this VARIANT already holds before it copies, so it must be a
     /// valid, initialized VARIANT.
     /// </summary>
-    internal unsafe static int CopyVariant(CComVariant* return_, tagVARIANT* pSrc)
+    internal unsafe static int CopyVariant(CComVariant* @this, tagVARIANT* pSrc)
     {
-        int return_2 = VariantCopy((tagVARIANT*)(return_), pSrc);
-        return return_2;
+        return VariantCopy((tagVARIANT*)(@this), pSrc);
     }
 
-    internal unsafe static void ConstructNilStringData(CNilStringData* return_, IAtlStringMgr* pMgr)
+    internal unsafe static void ConstructNilStringData(CNilStringData* @this, IAtlStringMgr* pMgr)
     {
-        *(IAtlStringMgr**)(return_) = pMgr;
+        *(IAtlStringMgr**)(@this) = pMgr;
         return;
     }
 
-    internal unsafe static CFileTimeSpan* CopyFileTimeSpan(CFileTimeSpan* return_, CFileTimeSpan* span)
+    internal unsafe static CFileTimeSpan* CopyFileTimeSpan(CFileTimeSpan* @this, CFileTimeSpan* span)
     {
-        *(long*)(return_) = *(long*)(span);
+        *(long*)(@this) = *(long*)(span);
 
-        return return_;
+        return @this;
     }
 
     internal static int _AfxInitManaged()
     {
 
-        int return_ = 0;
-        return return_;
+        return 0;
     }
 
-    internal unsafe static CDumpContext* dwr(CDumpContext* return_, CDumpContext* dcSrc)
+    internal unsafe static CDumpContext* dwr(CDumpContext* @this, CDumpContext* dcSrc)
     {
-        return return_;
+        return @this;
     }
 
     /// <summary>
-    /// Move construction. Ownership of the handle passes to return_ and h is cleared, so only one
+    /// Move construction. Ownership of the handle passes to this one and h is cleared, so only one
     /// object closes it.
     /// </summary>
-    internal unsafe static CHandle* MoveConstructHandle(CHandle* return_, CHandle* h)
+    internal unsafe static CHandle* MoveConstructHandle(CHandle* @this, CHandle* h)
     {
-        *(void**)(return_) = (void*)(0);
-        *(void**)(return_) = *(void**)(h);
-        *(void**)(h) = (void*)(0);
-        return return_;
+        *(void**)(@this) = null;
+        *(void**)(@this) = *(void**)(h);
+        *(void**)(h) = null;
+        return @this;
     }
 
-    internal unsafe static void ConstructHandle(CHandle* return_, void* h)
+    internal unsafe static void ConstructHandle(CHandle* @this, void* h)
     {
-        *(void**)(return_) = h;
+        *(void**)(@this) = h;
     }
 
     /// <summary>
-    /// Detaches the handle. The caller becomes the owner, and return_ no longer refers to it.
+    /// Detaches the handle. The caller becomes the owner, and this handle no longer refers to it.
     /// </summary>
-    internal unsafe static void* DetachHandle(CHandle* return_)
+    internal unsafe static void* DetachHandle(CHandle* @this)
     {
-        void* return_1 = *(void**)(return_);
-        *(void**)(return_) = (void*)(0);
+        void* result = *(void**)(@this);
+        *(void**)(@this) = null;
 
-        return return_1;
+        return result;
     }
 
-    internal unsafe static CAtlReleaseManagedClassFactories* dxe(CAtlReleaseManagedClassFactories* return_)
+    internal unsafe static CAtlReleaseManagedClassFactories* dxe(CAtlReleaseManagedClassFactories* @this)
     {
-        return return_;
+        return @this;
     }
 
     /// <summary>
@@ -458,16 +452,16 @@ internal partial class CoreModule
         _atexit_m((delegate*<void>)(&dxh));
     }
 
-    internal unsafe static IAtlStringMgr* dxu(CAtlStringMgr* return_) => (IAtlStringMgr*)(return_);
+    internal unsafe static IAtlStringMgr* dxu(CAtlStringMgr* @this) => (IAtlStringMgr*)(@this);
 
-    internal unsafe static ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* dya(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* return_)
+    internal unsafe static ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* dya(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* @this)
     {
         dxp();
         
-        return return_;
+        return @this;
     }
 
-    internal unsafe static void* dyb(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* return_) => (void*)(return_);
+    internal unsafe static void* dyb(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* @this) => (void*)(@this);
 
     internal unsafe static void dyc()
     {
@@ -476,20 +470,20 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static void DestroyExceptionPtr(exception_ptr* return_)
+    internal unsafe static void DestroyExceptionPtr(exception_ptr* @this)
     {
-        __ExceptionPtrDestroy((void*)(return_));
+        __ExceptionPtrDestroy((void*)(@this));
     }
 
-    internal unsafe static _Iterator_base12* CopyIteratorBase(_Iterator_base12* return_, _Iterator_base12* _Right)
+    internal unsafe static _Iterator_base12* CopyIteratorBase(_Iterator_base12* @this, _Iterator_base12* _Right)
     {
-        *(long*)(return_) = *(long*)(_Right);
-        return return_;
+        *(long*)(@this) = *(long*)(_Right);
+        return @this;
     }
 
-    internal unsafe static std.gl* dyy(std.gl* return_, std.gl* A_0)
+    internal unsafe static std.gl* dyy(std.gl* @this, std.gl* A_0)
     {
-        return return_;
+        return @this;
     }
 
     /// <summary>
@@ -499,21 +493,21 @@ internal partial class CoreModule
     internal unsafe static int ULongAdd(ulong* ptResult, ulong tLeft, ulong tRight)
     {
         int hr = 534;
-        int return_;
+        int result;
         // The check is written as a subtraction so it cannot wrap. tLeft + tRight would wrap
         // silently, but MaxValue - tLeft never does.
-        if (18446744073709551615L - tLeft < tRight)
+        if (ulong.MaxValue - tLeft < tRight)
         {
 
-            return_ = ((int)(hr) <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
+            result = (hr <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
         }
         else
         {
-            *(ulong*)(ptResult) = tLeft + tRight;
-            return_ = 0;
+            *ptResult = tLeft + tRight;
+            result = 0;
         }
 
-        return return_;
+        return result;
     }
 
     /// <summary>
@@ -522,51 +516,51 @@ internal partial class CoreModule
     internal unsafe static int ULongMultiply(ulong* ptResult, ulong tLeft, ulong tRight)
     {
         int hr = 534;
-        int return_;
+        int result;
         // A zero left operand is handled first. The division test below would otherwise divide by
         // zero, and the product is 0 for any tRight.
         if (tLeft == 0)
         {
 
-            *(ulong*)(ptResult) = 0;
-            return_ = 0;
+            *ptResult = 0;
+            result = 0;
         }
-        else if (18446744073709551615L / tLeft < tRight)
+        else if (ulong.MaxValue / tLeft < tRight)
         {
 
-            return_ = ((int)(hr) <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
+            result = (hr <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
         }
         else
         {
 
-            *(ulong*)(ptResult) = tLeft * tRight;
-            return_ = 0;
+            *ptResult = tLeft * tRight;
+            result = 0;
         }
 
-        return return_;
+        return result;
     }
 
     /// <summary>
-    /// Signed add check that only guards the upper bound. With a negative tLeft, 2147483647 - tLeft
-    /// itself overflows int.
+    /// Signed add check that only guards the upper bound. With a negative tLeft,
+    /// int.MaxValue - tLeft itself overflows int.
     /// </summary>
     internal unsafe static int IntAdd(int* ptResult, int tLeft, int tRight)
     {
         int hr = 534;
-        int return_;
-        if (2147483647 - tLeft < tRight)
+        int result;
+        if (int.MaxValue - tLeft < tRight)
         {
 
-            return_ = ((int)(hr) <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
+            result = (hr <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
         }
         else
         {
 
-            *(int*)(ptResult) = tLeft + tRight;
-            return_ = 0;
+            *ptResult = tLeft + tRight;
+            result = 0;
         }
 
-        return return_;
+        return result;
     }
 
     /// <summary>
@@ -576,8 +570,7 @@ internal partial class CoreModule
     /// </summary>
     internal static int AlignUp(int n, uint nAlign)
     {
-        int return_ = n + (int)((nAlign - 1)) & ~(int)((nAlign - 1));
-        return return_;
+        return n + (int)((nAlign - 1)) & ~(int)((nAlign - 1));
     }
 
     /// <summary>
@@ -587,36 +580,34 @@ internal partial class CoreModule
     internal unsafe static int UIntAdd(uint* ptResult, uint tLeft, uint tRight)
     {
         int hr = 534;
-        int return_;
+        int result;
         if (4294967295L - tLeft < tRight)
         {
 
-            return_ = ((int)(hr) <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
+            result = (hr <= 0) ? hr : ((hr & 65535) | 458752 | int.MinValue);
         }
         else
         {
-            *(uint*)(ptResult) = (uint)(tLeft + tRight);
-            return_ = 0;
+            *ptResult = (uint)(tLeft + tRight);
+            result = 0;
         }
 
-        return return_;
+        return result;
     }
 
-    internal unsafe static void dze(ATL.gm* return_)
+    internal unsafe static void dze(ATL.gm* @this)
     {
-        dzi(return_);
+        dzi(@this);
     }
 
     internal unsafe static void* @new(ulong __unnamed000, void* _Where, d.__clr_placement_new_t __unnamed002)
     {
-        void* return_value = _Where;
-        return return_value;
+        return _Where;
     }
 
     internal unsafe static void* @new(ulong _Size, void* _Where)
     {
-        void* return_value = _Where;
-        return return_value;
+        return _Where;
     }
 
     internal static void dzs()
@@ -754,27 +745,27 @@ internal partial class CoreModule
 
     internal unsafe static void* ecf(ulong _Bytes) => @new(_Bytes);
 
-    internal unsafe static void ech(_Container_base0* return_)
+    internal unsafe static void ech(_Container_base0* @this)
     {
        
     }
 
-    internal unsafe static void eci(_Container_base0* return_, _Container_base0* A_0)
+    internal unsafe static void eci(_Container_base0* @this, _Container_base0* A_0)
     {
        
     }
 
-    internal unsafe static void ecj(_Container_base0* return_, _Fake_allocator* A_0)
+    internal unsafe static void ecj(_Container_base0* @this, _Fake_allocator* A_0)
     {
        
     }
 
-    internal unsafe static _Fake_proxy_ptr_impl* eck(_Fake_proxy_ptr_impl* return_, _Fake_allocator* A_0, _Container_base0* A_1)
+    internal unsafe static _Fake_proxy_ptr_impl* eck(_Fake_proxy_ptr_impl* @this, _Fake_allocator* A_0, _Container_base0* A_1)
     {
-        return return_;
+        return @this;
     }
 
-    internal unsafe static void ecl(_Fake_proxy_ptr_impl* return_)
+    internal unsafe static void ecl(_Fake_proxy_ptr_impl* @this)
     {
        
     }
@@ -783,85 +774,80 @@ internal partial class CoreModule
     /// Releases the held buffer to the caller and clears the holder, so the holder will not free
     /// it.
     /// </summary>
-    internal unsafe static sbyte* ReleaseCharBuffer(msclr.interop.details.char_buffer* return_)
+    internal unsafe static sbyte* ReleaseCharBuffer(msclr.interop.details.char_buffer* @this)
     {
-        sbyte* return_2 = *(sbyte**)(return_);
-        *(sbyte**)(return_) = (sbyte*)(0);
+        sbyte* result = *(sbyte**)(@this);
+        *(sbyte**)(@this) = null;
 
-        return return_2;
+        return result;
     }
 
     /// <summary>
     /// Returns the held buffer without giving up ownership.
     /// </summary>
-    internal unsafe static sbyte* GetCharBuffer(msclr.interop.details.char_buffer* return_)
+    internal unsafe static sbyte* GetCharBuffer(msclr.interop.details.char_buffer* @this)
     {
-        sbyte* return_1 = *(sbyte**)(return_);
-        return return_1;
+        return *(sbyte**)(@this);
     }
 
-    internal unsafe static void FreeCharBuffer(msclr.interop.details.char_buffer* return_) => gpz(*(sbyte**)(return_));
+    internal unsafe static void FreeCharBuffer(msclr.interop.details.char_buffer* @this) => gpz(*(sbyte**)(@this));
 
     /// <summary>
     /// The buffer comes from gqc and is freed by gpz in FreeCharBuffer, so the two calls must stay
     /// paired.
     /// </summary>
-    internal unsafe static msclr.interop.details.char_buffer* AllocateCharBuffer(msclr.interop.details.char_buffer* return_, ulong _size)
+    internal unsafe static msclr.interop.details.char_buffer* AllocateCharBuffer(msclr.interop.details.char_buffer* @this, ulong _size)
     {
-        *(sbyte**)(return_) = (sbyte*)(gqc(_size));
-        return return_;
+        *(sbyte**)(@this) = (sbyte*)(gqc(_size));
+        return @this;
     }
 
-    internal unsafe static void edf(rg* return_)
+    internal unsafe static void edf(rg* @this)
     {
        
     }
 
-    internal unsafe static void edg(WideStringValue* return_)
+    internal unsafe static void edg(WideStringValue* @this)
     {
        
     }
 
     internal unsafe static WideCharAllocator* edh(WideCharAllocator* _Arg)
     {
-        WideCharAllocator* return_ = _Arg;
-        return return_;
+        return _Arg;
     }
 
     internal static ulong edk(ulong _Len)
     {
-        ulong return_ = _Len;
-        return return_;
+        return _Len;
     }
 
-    internal unsafe static void edn(WideStringValue._Bxty* return_)
+    internal unsafe static void edn(WideStringValue._Bxty* @this)
     {
        
     }
 
-    internal unsafe static WideCharAllocator* edp(WideCharAllocator* return_, WideCharAllocator* _Al) 
+    internal unsafe static WideCharAllocator* edp(WideCharAllocator* @this, WideCharAllocator* _Al) 
     {
-    WideCharAllocator* return_2 = return_;
-        return return_2;
+        return @this;
     }
 
-    internal unsafe static WideCharAllocator* edq(WideString* return_) => (WideCharAllocator*)(return_);
+    internal unsafe static WideCharAllocator* edq(WideString* @this) => (WideCharAllocator*)(@this);
 
     internal unsafe static WideCharAllocator* ixe(WideString* A_0) => (WideCharAllocator*)(A_0);
 
-    internal unsafe static WideCharAllocator* edu(WideCharAllocator* return_)
+    internal unsafe static WideCharAllocator* edu(WideCharAllocator* @this)
     {
-        return return_;
+        return @this;
     }
 
-    internal unsafe static WideCharAllocator* edu(WideCharAllocator* return_, WideCharAllocator* A_0) => return_;
+    internal unsafe static WideCharAllocator* edu(WideCharAllocator* @this, WideCharAllocator* A_0) => @this;
 
-    internal unsafe static rm* edv(rm* return_, rm* A_0) => return_;
+    internal unsafe static rm* edv(rm* @this, rm* A_0) => @this;
 
     internal unsafe static WideCharAllocator* edw(WideCharAllocator* _Arg)
     {
-        WideCharAllocator* return_ = _Arg;
-        return return_;
+        return _Arg;
     }
 
     /// <summary>
@@ -870,46 +856,42 @@ internal partial class CoreModule
     /// </summary>
     internal unsafe static char* AllocateForCapacity(WideCharAllocator* _Al, ulong* _Capacity)
     {
-      *(ulong*)(_Capacity) = *(ulong*)(_Capacity) + 1;
-       char* return_ = (char*)(0);
-        return_ = AllocateChars(_Al, *(ulong*)(_Capacity));
-        *(ulong*)(_Capacity) = *(ulong*)(_Capacity) - 1;
-       char* return_1 = return_;
-        return return_1;
+      *_Capacity = *_Capacity + 1;
+        char* result = AllocateChars(_Al, *_Capacity);
+        *_Capacity = *_Capacity - 1;
+        return result;
     }
 
-    internal unsafe static void edy(char** _Obj, char** return_)
+    internal unsafe static void edy(char** _Obj, char** _Val)
     {
-        *(char**)(_Obj) = *(char**)(return_);
+        *_Obj = *_Val;
     }
 
     internal unsafe static char* edz(char* _Ptr)
     {
-       char* return_ = _Ptr;
-        return return_;
+        return _Ptr;
     }
 
     internal unsafe static WideStringValue* eea(WideStringValue* _Val) 
     {
-    WideStringValue* return_ = _Val;
-        return return_;
+        return _Val;
     }
 
-    internal unsafe static void eeb(char** _Obj, char** return_)
+    internal unsafe static void eeb(char** _Obj, char** _Val)
     {
-        *(char**)(_Obj) = *(char**)(return_);
+        *_Obj = *_Val;
     }
 
-    internal unsafe static WideCharAllocator* eec(rg* return_) => (WideCharAllocator*)(return_);
+    internal unsafe static WideCharAllocator* eec(rg* @this) => (WideCharAllocator*)(@this);
 
     internal unsafe static WideCharAllocator* ixf(rg* A_0) => (WideCharAllocator*)(A_0);
 
-    internal unsafe static void eed(WideStringValue._Bxty* return_)
+    internal unsafe static void eed(WideStringValue._Bxty* @this)
     {
        
     }
 
-    internal unsafe static void eee(WideStringValue* return_)
+    internal unsafe static void eee(WideStringValue* @this)
     {
        
     }
@@ -919,14 +901,14 @@ internal partial class CoreModule
     /// </summary>
     internal unsafe static ulong* MaxOf(ulong* _Left, ulong* _Right)
     {
-       ulong* return_ = (*(ulong*)(_Left) < *(ulong*)(_Right)) ?
+       ulong* result = (*_Left < *_Right) ?
 
             _Right : _Left;
 
-        return return_;
+        return result;
     }
 
-    internal unsafe static void eei(WideString* return_, WideString* _Right)
+    internal unsafe static void eei(WideString* @this, WideString* _Right)
     {
        
     }
@@ -938,30 +920,26 @@ internal partial class CoreModule
     internal unsafe static char* CopyChars(char* _First1, char* _First2, ulong _Count)
     {
         memcpy(_First1, _First2, _Count * 2);
-       char* return_ = _First1;
-        return return_;
+        return _First1;
     }
 
-    internal unsafe static void AssignChar(char* _Left, char* _Right) => *(Char*)(_Left) = *(Char*)(_Right);
+    internal unsafe static void AssignChar(char* _Left, char* _Right) => *_Left = *_Right;
 
-    internal unsafe static char* eeo(WideCharAllocator* _Al, ulong* _Count) => AllocateChars(_Al, *(ulong*)(_Count));
+    internal unsafe static char* eeo(WideCharAllocator* _Al, ulong* _Count) => AllocateChars(_Al, *_Count);
 
     internal unsafe static char** eep(char** _Val)
     {
-      char** return_ = _Val;
-        return return_;
+        return _Val;
     }
 
     internal unsafe static char** eeq(char** _Arg)
     {
-      char** return_ = _Arg;
-        return return_;
+        return _Arg;
     }
 
     internal unsafe static char** eer(char** _Arg)
     {
-      char** return_ = _Arg;
-        return return_;
+        return _Arg;
     }
 
     internal unsafe static void ees(char** _Obj)
@@ -972,8 +950,7 @@ internal partial class CoreModule
     internal static long eet()
     {
 
-        long return_ = 9223372036854775807;
-        return return_;
+        return long.MaxValue;
     }
 
     /// <summary>
@@ -981,24 +958,21 @@ internal partial class CoreModule
     /// </summary>
     internal unsafe static ulong* MinOf(ulong* _Left, ulong* _Right)
     {
-        ulong* return_ = (*(ulong*)(_Right) < *(ulong*)(_Left)) ? _Right : _Left;
-
-        return return_;
+        return (*_Right < *_Left) ? _Right : _Left;
     }
 
-    internal unsafe static ulong eew(WideCharAllocator* return_)
+    internal unsafe static ulong eew(WideCharAllocator* @this)
     {
-        ulong return_2 = 9223372036854775807;
-        return return_2;
+        return long.MaxValue;
     }
 
     /// <summary>
     /// Allocates storage for _Count 2-byte characters. Counts above long.MaxValue go to ece before
     /// the byte size is computed, because _Count * 2 would wrap.
     /// </summary>
-    internal unsafe static char* AllocateChars(WideCharAllocator* return_, ulong _Count)
+    internal unsafe static char* AllocateChars(WideCharAllocator* @this, ulong _Count)
     {
-        if (_Count > 9223372036854775807L)
+        if (_Count > long.MaxValue)
         {
             ece();
         }
@@ -1020,8 +994,7 @@ internal partial class CoreModule
             ptr = @new(num2);
         }
 
-        char* return_2 = (char*)(ptr);
-        return return_2;
+        return (char*)(ptr);
     }
 
     /// <summary>
@@ -1029,22 +1002,22 @@ internal partial class CoreModule
     /// </summary>
     internal unsafe static void* AllocateBytes(ulong _Bytes)
     {
-        void* return_;
+        void* result;
         if (_Bytes == 0)
         {
-            return_ = null;
+            result = null;
         }
         else if (_Bytes >= 4096)
         {
-            return_ = efc(_Bytes);
+            result = efc(_Bytes);
         }
         else
         {
-            return_ = @new(_Bytes);
+            result = @new(_Bytes);
         }
         
 
-        return return_;
+        return result;
     }
 
     /// <summary>
@@ -1053,19 +1026,16 @@ internal partial class CoreModule
     /// </summary>
     internal static ulong CharsToBytes(ulong _Count)
     {
-        if (_Count > 9223372036854775807L)
+        if (_Count > long.MaxValue)
         {
             ece();
         }
-        ulong return_2 = _Count * 2;
-
-        return return_2;
+        return _Count * 2;
     }
 
     internal unsafe static void* @new(ulong __unnamed000, void* _Where, g.__clr_placement_new_t __unnamed002)
     {
-        void* return_value = _Where;
-        return return_value;
+        return _Where;
     }
 
     internal static void efd()
@@ -1197,41 +1167,38 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static void eho(_Ref_count_base* return_)
+    internal unsafe static void eho(_Ref_count_base* @this)
     {
     }
 
-    internal unsafe static void* ehr(_Ref_count_base* return_, type_info* A_0)
+    internal unsafe static void* ehr(_Ref_count_base* @this, type_info* A_0)
     {
-        void* return_2 = (void*)(0);
-        return return_2;
+        return null;
     }
 
-    internal unsafe static void eht(to* return_) => eih((tt*)(return_)) ;
+    internal unsafe static void eht(to* @this) => eih((tt*)(@this)) ;
 
-    internal unsafe static void ehv(tt* return_) => eih(return_) ;
+    internal unsafe static void ehv(tt* @this) => eih(@this) ;
 
     internal unsafe static to* eib(to* _Arg)
     {
-      to* return_ = _Arg;
-        return return_;
+        return _Arg;
     }
 
-    internal unsafe static ua* eig(ua* return_, MechatronicsACEApplication* _Ptr_)
+    internal unsafe static ua* eig(ua* @this, MechatronicsACEApplication* _Ptr_)
     {
-        *(MechatronicsACEApplication**)(return_) = _Ptr_;
-        return return_;
+        *(MechatronicsACEApplication**)(@this) = _Ptr_;
+        return @this;
     }
 
-    internal unsafe static void eim(ty* return_)
+    internal unsafe static void eim(ty* @this)
     {
         return;
     }
 
     internal unsafe static void* @new(ulong __unnamed000, void* _Where, q.__clr_placement_new_t __unnamed002)
     {
-        void* return_value = _Where;
-        return return_value;
+        return _Where;
     }
 
     internal static void eiv()
@@ -1363,7 +1330,7 @@ internal partial class CoreModule
         return;
     }
 
-    internal unsafe static void elg(_Iterator_base0* return_, void* A_0)
+    internal unsafe static void elg(_Iterator_base0* @this, void* A_0)
     {
     }
 
@@ -1373,20 +1340,17 @@ internal partial class CoreModule
     /// </summary>
     internal unsafe static string StringFromChars(char* _src, ulong _count) 
     {
-        if (_count > 2147483647)
+        if (_count > int.MaxValue)
         {
             throw new System.ArgumentOutOfRangeException("Size of string exceeds INT_MAX.");
         }
 
-        string return_ = new string(_src, 0, (int)(_count));
-
-        return return_;
+        return new string(_src, 0, (int)(_count));
     }
 
     internal unsafe static string ToManagedString(WideString* _from_obj)
     {
-        string return_ = elj(_from_obj);
-        return return_;
+        return elj(_from_obj);
     }
 
     /// <summary>
@@ -1394,31 +1358,31 @@ internal partial class CoreModule
     /// to gqm.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsDesignOfType(MechatronicsAppAutomation* return_, td* spApp, ElecDezn.DesignType designType) 
+    internal unsafe static bool IsDesignOfType(MechatronicsAppAutomation* @this, td* spApp, ElecDezn.DesignType designType) 
     {
-        bool return_2;
+        bool result;
         if (IsApplicationNull(spApp, null))
         {
 
-            return_2 = false;
+            result = false;
         }
         else
         {
 
-            return_2 = gqm(*(MechatronicsApplication**)(spApp), designType, false);
+            result = gqm(*(MechatronicsApplication**)(spApp), designType, false);
         }
 
-        return return_2;
+        return result;
     }
 
-    internal unsafe static void emb(wm* return_)
+    internal unsafe static void emb(wm* @this)
     {
-        enn((ww*)(return_));
+        enn((ww*)(@this));
     }
 
-    internal unsafe static void emd(wn* return_)
+    internal unsafe static void emd(wn* @this)
     {
-        enf((wr*)(return_));
+        enf((wr*)(@this));
     }
 
     /// <summary>
@@ -1441,7 +1405,7 @@ internal partial class CoreModule
         }
     }
 
-    internal unsafe static MechatronicsApplication* GetHeldApplication(td* return_) => *(MechatronicsApplication**)(return_);
+    internal unsafe static MechatronicsApplication* GetHeldApplication(td* @this) => *(MechatronicsApplication**)(@this);
 
     internal unsafe static ElecDezn.WireDir* emo(vk* _Tuple) => (ElecDezn.WireDir*)(_Tuple);
 
@@ -1451,9 +1415,7 @@ internal partial class CoreModule
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsApplicationNull(td* _Left, void* __unnamed001) 
     {
-        bool return_ = *(MechatronicsApplication**)(_Left) == null;
-
-        return return_;
+        return *(MechatronicsApplication**)(_Left) == null;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1465,9 +1427,7 @@ internal partial class CoreModule
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool StringNotEquals(WideString* _Left, WideString* _Right)
     {
-        bool return_ = !etr(_Left, _Right);
-
-        return return_;
+        return !etr(_Left, _Right);
     }
 
     /// <summary>
@@ -1476,9 +1436,7 @@ internal partial class CoreModule
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool PinVectorsDiffer(te* _Left, te* _Right)
     {
-        bool return_ = !epy(_Left, _Right);
-
-        return return_;
+        return !epy(_Left, _Right);
     }
 
     internal unsafe static WireInfo* emt(vv* _It) => *(WireInfo**)(_It);
@@ -1490,183 +1448,163 @@ internal partial class CoreModule
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool ListIteratorsDiffer(wt* _Left, wt* _Right)
     {
-        bool return_ = *(ElecDezn.DifferenceUtil.NetAdjustment**)(_Left) != *(ElecDezn.DifferenceUtil.NetAdjustment**)(_Right);
-
-        return return_;
+        return *(ElecDezn.DifferenceUtil.NetAdjustment**)(_Left) != *(ElecDezn.DifferenceUtil.NetAdjustment**)(_Right);
     }
 
     /// <summary>
     /// Looks up _Keyval and stores the resulting node in _Result, which is returned so calls can be
     /// chained.
     /// </summary>
-    internal unsafe static wt* ListFind(wr* return_, wt* _Result, uint* _Keyval) 
+    internal unsafe static wt* ListFind(wr* @this, wt* _Result, uint* _Keyval) 
     {
-        *(wz**)(_Result) = eqh((xa*)(return_), _Keyval);
-        wt* return_2 = _Result;
-        return return_2;
+        *(wz**)(_Result) = eqh((xa*)(@this), _Keyval);
+        return _Result;
     }
 
-    internal unsafe static wt* ene(wr* return_, wt* _Result)
+    internal unsafe static wt* ene(wr* @this, wt* _Result)
     {
-        wt* return_3 = _Result;
-
-        *(wz**)(return_3) = *(wz**)(return_);
-
-        return return_3;
+        *(wz**)(_Result) = *(wz**)(@this);
+        return _Result;
     }
 
-    internal unsafe static void enf(wr* return_)
+    internal unsafe static void enf(wr* @this)
     {
-        eqi((xa*)(return_), (xg*)(return_));
+        eqi((xa*)(@this), (xg*)(@this));
         
     }
 
-    internal unsafe static wo* enh(wo* return_)
+    internal unsafe static wo* enh(wo* @this)
     {
-        exh((xy*)(return_));
-        return return_;
+        exh((xy*)(@this));
+        return @this;
     }
 
     /// <summary>
-    /// Points 28 bytes into the node referenced by return_. That is where the node's value is
-    /// stored.
+    /// Points 28 bytes into the node referenced by this iterator. That is where the node's value
+    /// is stored.
     /// </summary>
-    internal unsafe static wu* eni(wo* return_) => (wu*)(*(byte**)(return_) + 28);
+    internal unsafe static wu* eni(wo* @this) => (wu*)(*(byte**)(@this) + 28);
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool TreeIteratorsDiffer(wv* _Left, wv* _Right)
     {
-        bool return_ = *(long*)(_Left) != *(long*)(_Right);
-
-        return return_;
+        return *(long*)(_Left) != *(long*)(_Right);
     }
 
     /// <summary>
     /// Looks up _Keyval and stores the resulting node in _Result, which is returned so calls can be
     /// chained.
     /// </summary>
-    internal unsafe static wo* TreeFind(ww* return_, wo* _Result, uint* _Keyval) 
+    internal unsafe static wo* TreeFind(ww* @this, wo* _Result, uint* _Keyval) 
     {
-        *(xb**)(_Result) = eqj((xc*)(return_), _Keyval);
-        wo* return_2 = _Result;
-        return return_2;
+        *(xb**)(_Result) = eqj((xc*)(@this), _Keyval);
+        return _Result;
     }
 
-    internal unsafe static wo* enl(ww* return_, wo* _Result)
+    internal unsafe static wo* enl(ww* @this, wo* _Result)
     {
-        wo* return_3 = _Result;
-
-        *(xb**)(return_3) = *(xb**)(return_);
-
-        return return_3;
+        *(xb**)(_Result) = *(xb**)(@this);
+        return _Result;
     }
 
-    internal unsafe static void enn(ww* return_)
+    internal unsafe static void enn(ww* @this)
     {
-        eqk((xc*)(return_), (xh*)(return_));
+        eqk((xc*)(@this), (xh*)(@this));
         
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool WireIteratorsEqual(vv* _Left, vv* _Right)
     {
-        bool return_ = *(WireInfo**)(_Left) == *(WireInfo**)(_Right);
-
-        return return_;
+        return *(WireInfo**)(_Left) == *(WireInfo**)(_Right);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool VectorIteratorsDiffer(wx* _Left, wx* _Right)
     {
-        bool return_ = *(long*)(_Left) != *(long*)(_Right);
-
-        return return_;
+        return *(long*)(_Left) != *(long*)(_Right);
     }
 
     /// <summary>
     /// Moves to the next element, with elements 24 bytes apart. There is no bounds check.
     /// </summary>
-    internal unsafe static wp* AdvanceVectorIterator(wp* return_)
+    internal unsafe static wp* AdvanceVectorIterator(wp* @this)
     {
-      *(byte**)(return_) = *(byte**)(return_) + 24;
-        wp* return_1 = return_;
-        return return_1;
+      *(byte**)(@this) = *(byte**)(@this) + 24;
+        return @this;
     }
 
-    internal unsafe static vk* ent(wp* return_) => *(vk**)(return_);
+    internal unsafe static vk* ent(wp* @this) => *(vk**)(@this);
 
-    internal unsafe static ElecDezn.ElecDevice** enw(wl* return_) => *(ElecDezn.ElecDevice***)(return_);
+    internal unsafe static ElecDezn.ElecDevice** enw(wl* @this) => *(ElecDezn.ElecDevice***)(@this);
 
-    internal unsafe static void enx(wl* return_, ElecDezn.ElecDevice** _Val)
+    internal unsafe static void enx(wl* @this, ElecDezn.ElecDevice** _Val)
     {
-        eqo(return_, _Val);
+        eqo(@this, _Val);
         
     }
 
-    internal unsafe static void eny(wl* return_)
+    internal unsafe static void eny(wl* @this)
     {
-        etb(return_);
+        etb(@this);
         
     }
 
-    internal unsafe static WireInfo* eoc(wk* return_) => *(WireInfo**)(return_);
+    internal unsafe static WireInfo* eoc(wk* @this) => *(WireInfo**)(@this);
 
-    internal unsafe static vv* eoe(wk* return_, vv* _Result)
+    internal unsafe static vv* eoe(wk* @this, vv* _Result)
     {
-        vv* return_2 = _Result;
-
-        *(WireInfo**)(return_2) = *(WireInfo**)(return_);
-
-        return return_2;
+        *(WireInfo**)(_Result) = *(WireInfo**)(@this);
+        return _Result;
     }
 
-    internal unsafe static void eof(wk* return_, WireInfo* _Val)
+    internal unsafe static void eof(wk* @this, WireInfo* _Val)
     {
-        eqw(return_, _Val);
+        eqw(@this, _Val);
         
     }
 
-    internal unsafe static void eog(wk* return_)
+    internal unsafe static void eog(wk* @this)
     {
-        etc(return_);
+        etc(@this);
         
     }
 
-    internal unsafe static int* eok(vj* return_) => *(int**)(return_);
+    internal unsafe static int* eok(vj* @this) => *(int**)(@this);
 
-    internal unsafe static void eol(vj* return_)
+    internal unsafe static void eol(vj* @this)
     {
-        eth(return_);
+        eth(@this);
         
     }
 
-    internal unsafe static WirePair* eoo(vl* return_) => *(WirePair**)(return_);
+    internal unsafe static WirePair* eoo(vl* @this) => *(WirePair**)(@this);
 
-    internal unsafe static void eop(vl* return_)
+    internal unsafe static void eop(vl* @this)
     {
-        eti(return_);
+        eti(@this);
         
     }
 
     /// <summary>
     /// Indexes the array with a 24-byte stride. _Pos is not range checked.
     /// </summary>
-    internal unsafe static vm* VmAt(ta* return_, ulong _Pos) => (vm*)(*(byte**)(return_) + (long)(_Pos * 24));
+    internal unsafe static vm* VmAt(ta* @this, ulong _Pos) => (vm*)(*(byte**)(@this) + (long)(_Pos * 24));
 
-    internal unsafe static void eou(ta* return_, vm* _Val)
+    internal unsafe static void eou(ta* @this, vm* _Val)
     {
-        erd(return_, _Val);
+        erd(@this, _Val);
         
     }
 
-    internal unsafe static void eov(ta* return_)
+    internal unsafe static void eov(ta* @this)
     {
-        etk(return_);
+        etk(@this);
         
     }
 
     /// <summary>
     /// Indexes the array with a 24-byte stride. _Pos is not range checked.
     /// </summary>
-    internal unsafe static vk* VkAt(sz* return_, ulong _Pos) => (vk*)(*(byte**)(return_) + (long)(_Pos * 24));
+    internal unsafe static vk* VkAt(sz* @this, ulong _Pos) => (vk*)(*(byte**)(@this) + (long)(_Pos * 24));
 }

@@ -2,8 +2,6 @@
 // types of the same module; managed code only passes pointers to them, so they carry no fields.
 #pragma warning disable CS8981
 
-internal struct zc { }
-internal struct aao { }
 internal struct yv { }
 internal struct yu { }
 internal struct _RTL_CRITICAL_SECTION { }
