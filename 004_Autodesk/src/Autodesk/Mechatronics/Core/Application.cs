@@ -237,8 +237,7 @@ namespace Autodesk.Mechatronics.Core
 
 		internal unsafe std.tc* GetNativeObjectPtr()
 		{
-			std.tc* value = m_ppAppStream;
-			return value;
+			return m_ppAppStream;
 		}
 
 		private unsafe void DisposeNative()

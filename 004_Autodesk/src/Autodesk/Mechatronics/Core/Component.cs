@@ -19,7 +19,7 @@ namespace Autodesk.Mechatronics.Core
 
 		public override object NativeId
 		{
-			get { object value = (ulong)Id.LocalId; return value; }
+			get { return (ulong)Id.LocalId; }
 		}
 
 		/// <summary>Gets the pins of this Component; null when it has none.</summary>
@@ -148,7 +148,7 @@ namespace Autodesk.Mechatronics.Core
 
 		public override object NativeId
 		{
-			get { object value = (ulong)Id.LocalId; return value; }
+			get { return (ulong)Id.LocalId; }
 		}
 
 		/// <summary>

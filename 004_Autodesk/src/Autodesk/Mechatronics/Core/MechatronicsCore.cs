@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using String = System.String;
-
 namespace Autodesk.Mechatronics.Core
 {
 	// ****************************************************************
@@ -27,8 +25,7 @@ namespace Autodesk.Mechatronics.Core
         /// </summary>
         public uint get_PinIndex(ComponentPin compPin)
         {
-            ComponentPin[] pinsArray = null;
-            pinsArray = Pins;
+            ComponentPin[] pinsArray = Pins;
             if (null == pinsArray || pinsArray.Length <= 0)
                 throw new InvalidOperationException();
 
@@ -49,7 +46,7 @@ namespace Autodesk.Mechatronics.Core
         {
             // The base always yields null; Terminal and TerminalAccessory override it to return
             // TagStrip.
-            get { string value = null; return value; }
+            get { return null; }
         }
 
         /// <summary> Gets the overridden name of this Component's ComponentPin at a specified index. </summary>
@@ -57,14 +54,13 @@ namespace Autodesk.Mechatronics.Core
         public virtual string this[UInt32 index]
         {
             // Yields null for every index, including indices past the pin count.
-            get { string value = null; return value; }
+            get { return null; }
         }
 
         /// <summary> Determines if this Component's is sync'ed with it's referenced peer components's. </summary>
         /// <returns> True if this Component is sync'ed with it's peer components's, false otherwise. </returns>
         public virtual unsafe bool IsInSync()
         {
-            bool value;
             ElecDezn.ElectricalDesign* pElecDesign = null;
             CompositeElementId cid = Id;
             // Only a linked id has both a local and a peer side to compare. An unlinked id, a
@@ -83,15 +79,13 @@ namespace Autodesk.Mechatronics.Core
                     // Keeps this wrapper reachable until the native call has returned. Each path
                     // in these methods ends with the same call before returning.
                     GC.KeepAlive(this);
-                    value = retVal;
-                    return value;
+                    return retVal;
                 }
 
             }
 
             GC.KeepAlive(this);
-            value = false;
-            return value;
+            return false;
         }
         /// <summary> Determines if the specified sub element of this Component is sync'ed with it's peer sub element. </summary>
         /// <param name="subElementType"> Must be ComponentPin.</param>
@@ -100,14 +94,12 @@ namespace Autodesk.Mechatronics.Core
         /// <returns> True if this Component is sync'ed with it's peer Component, false otherwise. </returns>
         public virtual unsafe bool IsSubElementInSync(Type subElementType, UInt32 localSubElemIndex, UInt32 peerSubElemIndex)
         {
-            bool value;
             // The comparison is by exact type, so a type derived from ComponentPin is rejected and
             // returns false.
             if (subElementType != typeof(ComponentPin))
             {
                 GC.KeepAlive(this);
-                value = false;
-                return value;
+                return false;
             }
 
             ElecDezn.ElectricalDesign* pElecDesign = null;
@@ -123,15 +115,13 @@ namespace Autodesk.Mechatronics.Core
                     // through exactly as given.
                     bool retVal = NativeMethods.ComponentPinIsInSync(pElecDesign, localCompntIdValue, localSubElemIndex, peerCompntIdValue, peerSubElemIndex);
                     GC.KeepAlive(this);
-                    value = retVal;
-                    return value;
+                    return retVal;
                 }
 
             }
 
             GC.KeepAlive(this);
-            value = false;
-            return value;
+            return false;
         }
 
         /// <summary> Uses this Component's and it's reference peer component's lists of sub-element Ids 
@@ -164,11 +154,9 @@ namespace Autodesk.Mechatronics.Core
         public unsafe bool IsPairedJackConnector()
         {
             CheckNativeObjectPtr(mpDevice);
-            bool value;
             bool retVal = NativeMethods.ComponentIsPairedJackConnector(mpDevice);
             GC.KeepAlive(this);
-            value = retVal;
-            return value;
+            return retVal;
         }
 
         // ****************************************************************
@@ -180,8 +168,7 @@ namespace Autodesk.Mechatronics.Core
         ///          This is intended to be accessed by derived classes in this library.</remarks>
         internal unsafe ElecDezn.ElecDevice* GetNativeObjectPtr()
         {
-            ElecDezn.ElecDevice* value = mpDevice;
-            return value;
+            return mpDevice;
         }
 
         /// <summary>Internal and protected method.</summary>
@@ -227,13 +214,11 @@ namespace Autodesk.Mechatronics.Core
             get
             {
                 ElecDezn.TerminalBlock* pTermBlock = GetNativeTerminalBlockPtr();
-                UInt32 value;
                 CheckNativeTerminalBlockPtr(pTermBlock);
 
                 UInt32 retVal = NativeMethods.TerminalGetNumOfLevels(pTermBlock);
                 GC.KeepAlive(this);
-                value = retVal;
-                return value;
+                return retVal;
             }
         }
 
@@ -246,13 +231,11 @@ namespace Autodesk.Mechatronics.Core
                 TerminalLevel[] levelsArray = null;
                 numOfLevels = this.NumOfLevels;
 
-                TerminalLevel[] value;
                 // Zero levels gives null rather than an empty array, so callers must check for
                 // null before iterating.
                 if (0u == numOfLevels)
                 {
-                    value = null;
-                    return value;
+                    return null;
                 }
 
                 // The array is sized from one NumOfLevels read, and slot i holds get_LevelAt(i).
@@ -263,8 +246,7 @@ namespace Autodesk.Mechatronics.Core
                     TerminalLevel termLevel = get_LevelAt(iterator);
                     levelsArray[(int)iterator] = termLevel;
                 }
-                value = levelsArray;
-                return value;
+                return levelsArray;
             }
         }
 
@@ -291,24 +273,22 @@ namespace Autodesk.Mechatronics.Core
             // The native lookup returns a 1-based level, with 0 meaning no level at that pin. Zero
             // is rejected above and every other value is shifted down by one, so a native result
             // of 3 becomes get_LevelAt(2).
-            TerminalLevel value = get_LevelAt(level - 1);
-            return value;
+            return get_LevelAt(level - 1);
         }
 
         /// <summary> Gets the overridden name of this Terminal. </summary>
         public override string OverriddenName
         {
-            get { String value = TagStrip; return value; }
+            get { return TagStrip; }
         }
 
         /// <summary> Determines if the specified sub element of this Terminal is sync'ed with it's peer TerminalLevel. </summary>
-        /// <param name="subElementType"> می‌باید TerminalLevel باشد. </param>
-        /// <param name="localSubElemIndex"> نمایانگر اندیس سطح پایانه در پایانه فعلی. </param>
-        /// <param name="peerSubElemIndex"> نمایانگر اندیس سطح پایانه همتا در همتای ارجاع‌شده. </param>
-        /// <returns> در صورت همزمانی این سطح پایانه با سطح آن همتا، true را باز گردانید، در غیر اینصورت false را باز گردانید. </returns>
+        /// <param name="subElementType"> Must be TerminalLevel. </param>
+        /// <param name="localSubElemIndex"> The index of the terminal level in this Terminal. </param>
+        /// <param name="peerSubElemIndex"> The index of the peer terminal level in the referenced peer. </param>
+        /// <returns> True if this TerminalLevel is sync'ed with it's peer TerminalLevel, false otherwise. </returns>
         public override unsafe bool IsSubElementInSync(Type subElementType, UInt32 localSubElemIndex, UInt32 peerSubElemIndex)
         {
-            bool value;
             // This override accepts only TerminalLevel and does not call the base. A ComponentPin
             // query on a Terminal therefore returns false.
             if (subElementType == typeof(TerminalLevel))
@@ -324,16 +304,14 @@ namespace Autodesk.Mechatronics.Core
                         UInt64 localTermIdValue = ((UInt64)(cid.LocalId));
                         bool retVal = NativeMethods.TerminalLevelIsInSync(pElecDesign, localTermIdValue, localSubElemIndex, peerTermIdValue, peerSubElemIndex);
                         GC.KeepAlive(this);
-                        value = retVal;
-                        return value;
+                        return retVal;
                     }
 
                 }
             }
 
             GC.KeepAlive(this);
-            value = false;
-            return value;
+            return false;
         }
 
         // ****************************************************************
@@ -401,7 +379,7 @@ namespace Autodesk.Mechatronics.Core
         /// <summary> Gets the overridden name of this TerminalAccessory. </summary>
         public override string OverriddenName
         {
-            get { String value = TagStrip; return value; }
+            get { return TagStrip; }
         }
 
     }
@@ -419,13 +397,13 @@ namespace Autodesk.Mechatronics.Core
 
         public CompositeElementId ThisCompId
         {
-            get{CompositeElementId value = mThisCompId; return value;}
+            get{return mThisCompId;}
             set{mThisCompId = value;}
         }
 
         public CompositeElementId OtherCompId
         {
-            get { CompositeElementId value = mOtherCompId; return value; }
+            get { return mOtherCompId; }
             set { mOtherCompId = value; }
         }
 
@@ -435,7 +413,7 @@ namespace Autodesk.Mechatronics.Core
         /// </summary>
         public WireDirection Direction
         {
-            get { WireDirection value = mDirection; return value; }
+            get { return mDirection; }
             set { mDirection = value; }
         }
 
@@ -498,13 +476,13 @@ namespace Autodesk.Mechatronics.Core
 
         public CompositeElementId FirstCompId
         {
-            get {CompositeElementId value = mCompId1; return value;}
+            get {return mCompId1;}
             set {mCompId1 = value;}
         }
 
         public CompositeElementId SecondCompId
         {
-            get { CompositeElementId value = mCompId2; return value; }
+            get { return mCompId2; }
             set { mCompId2 = value; }
         }
 
@@ -513,13 +491,13 @@ namespace Autodesk.Mechatronics.Core
         {
             // From and To follow storage order, First then Second, and carry no direction.
             // Swapping the two setters swaps From and To.
-            get { CompositeElementId value = mCompId1; return value; }
+            get { return mCompId1; }
         }
 
         /// <summary> Gets the "connected device" id where the wire is connected to, according to the wire's direction. </summary>
         public override CompositeElementId ToCompId
         {
-            get { CompositeElementId value = mCompId2; return value; }
+            get { return mCompId2; }
         }
 
         private CompositeElementId mCompId1;
@@ -548,9 +526,7 @@ namespace Autodesk.Mechatronics.Core
         ///          This is intended to be accessed by derived classes in this library.</remarks>
         internal unsafe ElecDezn.ElectricalDesign* GetNativeObjectPtr()
         {
-            ElecDezn.ElectricalDesign* value = mpDesign;
-
-            return value;
+            return mpDesign;
         }
 
         /// <summary>
@@ -618,13 +594,8 @@ namespace Autodesk.Mechatronics.Core
                 value = ((ulong)(id.PeerId));
                 *isNativeId = false;
             }
-            {
-                GC.KeepAlive(this);
-                ulong retValue = value;
-                return retValue;
-            }
-
-            
+            GC.KeepAlive(this);
+            return value;
         }
 
         private unsafe ElecDezn.ElectricalDesign* mpDesign;
@@ -682,8 +653,7 @@ namespace Autodesk.Mechatronics.Core
 
         public string getCurrentVersionStr()
         {
-            string value = getCurrentVersion().ToString(System.Globalization.CultureInfo.InvariantCulture);
-            return value;
+            return getCurrentVersion().ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private void Free()
@@ -726,8 +696,7 @@ namespace Autodesk.Mechatronics.Core
                 value = 0;
             }
             GC.KeepAlive(this);
-            uint value2 = value;
-            return value2;
+            return value;
         }
 
         private unsafe void DisposeNative()
