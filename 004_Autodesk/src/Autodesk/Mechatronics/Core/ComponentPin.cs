@@ -17,8 +17,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				uint reserved = _position;
-				return reserved;
+				return _position;
 			}
 			set
 			{
@@ -31,8 +30,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				string reserved = _name;
-				return reserved;
+				return _name;
 			}
 			set
 			{
@@ -45,8 +43,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				string reserved = _address;
-				return reserved;
+				return _address;
 			}
 			set
 			{

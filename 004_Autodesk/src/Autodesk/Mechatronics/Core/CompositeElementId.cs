@@ -18,8 +18,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				nuint reserved = _localId;
-				return reserved;
+				return _localId;
 			}
 			set
 			{
@@ -32,8 +31,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				nuint reserved = _peerId;
-				return reserved;
+				return _peerId;
 			}
 			set
 			{
@@ -45,8 +43,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				SubElementId? reserved = _localSubId;
-				return reserved;
+				return _localSubId;
 			}
 			set
 			{
@@ -58,8 +55,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				SubElementId? reserved = _peerSubId;
-				return reserved;
+				return _peerSubId;
 			}
 			set
 			{

@@ -19,8 +19,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				ConnectionPtData reserved = _connPt1;
-				return reserved;
+				return _connPt1;
 			}
 			set
 			{
@@ -33,8 +32,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				ConnectionPtData reserved = _connPt2;
-				return reserved;
+				return _connPt2;
 			}
 			set
 			{

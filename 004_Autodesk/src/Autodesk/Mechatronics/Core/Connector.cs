@@ -82,8 +82,7 @@ namespace Autodesk.Mechatronics.Core
 
 		internal unsafe ElecDezn.ElecConnector* GetNativeObjectPtr()
 		{
-			ElecDezn.ElecConnector* reserved = mpWire;
-			return reserved;
+			return mpWire;
 		}
 	}
 }

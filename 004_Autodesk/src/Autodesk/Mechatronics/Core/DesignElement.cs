@@ -12,8 +12,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				Design reserved = _owningDesign;
-				return reserved;
+				return _owningDesign;
 			}
 		}
 

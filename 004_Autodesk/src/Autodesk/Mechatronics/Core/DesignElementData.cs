@@ -21,8 +21,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				IReadOnlyDictionary<string, string> reserved = _attributes;
-				return reserved;
+				return _attributes;
 			}
 		}
 
@@ -46,8 +45,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				Collection<ComponentPinData> reserved = _pinData;
-				return reserved;
+				return _pinData;
 			}
 			set
 			{
@@ -80,8 +78,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				Collection<TerminalLevelData> reserved = _levelData;
-				return reserved;
+				return _levelData;
 			}
 			set
 			{

@@ -32,8 +32,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				int reserved = _localIndex;
-				return reserved;
+				return _localIndex;
 			}
 			set
 			{
@@ -46,8 +45,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				int reserved = _peerIndex;
-				return reserved;
+				return _peerIndex;
 			}
 			set
 			{
@@ -60,8 +58,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				bool reserved = _matchingToComponent;
-				return reserved;
+				return _matchingToComponent;
 			}
 			set
 			{
@@ -74,8 +71,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				bool reserved = _matchingWireProperties;
-				return reserved;
+				return _matchingWireProperties;
 			}
 			set
 			{
@@ -88,8 +84,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				bool reserved = _matchingWireDirection;
-				return reserved;
+				return _matchingWireDirection;
 			}
 			set
 			{

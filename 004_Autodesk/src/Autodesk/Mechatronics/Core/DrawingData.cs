@@ -19,8 +19,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				Collection<ComponentData> reserved = _comps;
-				return reserved;
+				return _comps;
 			}
 			set
 			{

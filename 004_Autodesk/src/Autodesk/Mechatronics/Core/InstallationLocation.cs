@@ -12,8 +12,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				string reserved = _installationCode;
-				return reserved;
+				return _installationCode;
 			}
 			set
 			{
@@ -26,8 +25,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				string reserved = _locationCode;
-				return reserved;
+				return _locationCode;
 			}
 			set
 			{

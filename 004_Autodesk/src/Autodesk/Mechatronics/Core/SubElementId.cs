@@ -14,8 +14,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				Type reserved = _type;
-				return reserved;
+				return _type;
 			}
 			set
 			{
@@ -27,8 +26,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				uint reserved = _index;
-				return reserved;
+				return _index;
 			}
 			set
 			{

@@ -17,8 +17,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				string reserved = _number;
-				return reserved;
+				return _number;
 			}
 			set
 			{
@@ -31,8 +30,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				string reserved = _label;
-				return reserved;
+				return _label;
 			}
 			set
 			{
@@ -48,8 +46,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				ComponentPin reserved = _internalPin;
-				return reserved;
+				return _internalPin;
 			}
 			set
 			{
@@ -61,8 +58,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				ComponentPin reserved = _externalPin;
-				return reserved;
+				return _externalPin;
 			}
 			set
 			{

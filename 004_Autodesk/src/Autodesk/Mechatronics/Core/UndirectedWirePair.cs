@@ -28,8 +28,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				int reserved = _localIndex;
-				return reserved;
+				return _localIndex;
 			}
 			set
 			{
@@ -42,8 +41,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				int reserved = _peerIndex;
-				return reserved;
+				return _peerIndex;
 			}
 			set
 			{
@@ -56,8 +54,7 @@ namespace Autodesk.Mechatronics.Core
 		{
 			get
 			{
-				bool reserved = _matchingWireProperties;
-				return reserved;
+				return _matchingWireProperties;
 			}
 			set
 			{
