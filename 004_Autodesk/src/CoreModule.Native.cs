@@ -19,6 +19,7 @@ internal unsafe partial class CoreModule
     [DllImport(Native)] internal static extern void AfxThrowMemoryException();
     [DllImport(Native)] internal static extern void AfxThrowOleException(int sc);
     [DllImport(Native)] internal static extern void DeleteCriticalSection(_RTL_CRITICAL_SECTION* lpCriticalSection);
+    [DllImport(Native)] internal static extern int InitializeCriticalSectionEx(_RTL_CRITICAL_SECTION* lpCriticalSection, uint dwSpinCount, uint Flags);
     [DllImport(Native)] internal static extern uint GetLastError();
     [DllImport(Native)] internal static extern char* SysAllocStringByteLen(char* psz, uint len);
     [DllImport(Native)] internal static extern uint SysStringByteLen(char* bstr);
@@ -80,7 +81,6 @@ internal unsafe partial class CoreModule
     [DllImport(Native)] internal static extern WireInfo* fhj(yo* A_0, ulong A_1);
     [DllImport(Native)] internal static extern vm* fhl(xo* A_0, ulong A_1);
     [DllImport(Native)] internal static extern vk* fhn(xr* A_0, ulong A_1);
-    [DllImport(Native)] internal static extern int gpu(_RTL_CRITICAL_SECTION* A_0, uint A_1, uint A_2);
     [DllImport(Native)] internal static extern void gpz(sbyte* A_0);
     [DllImport(Native)] internal static extern void* gqc(ulong A_0);
     [DllImport(Native)] internal static extern bool gqm(MechatronicsApplication* A_0, DesignType A_1, bool A_2);

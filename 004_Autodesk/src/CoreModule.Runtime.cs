@@ -319,7 +319,7 @@ internal partial class CoreModule
     internal unsafe static int InitCriticalSection(CComCriticalSection* @this)
     {
         int result = 0;
-        if (gpu((_RTL_CRITICAL_SECTION*)(@this), 0, 0) == 0)
+        if (InitializeCriticalSectionEx((_RTL_CRITICAL_SECTION*)(@this), 0, 0) == 0)
         {
             uint dwErr = GetLastError();
             result = ((int)(dwErr) <= 0) ? (int)(dwErr) : (int)((dwErr & 65535) | 458752 | 0x80000000);
