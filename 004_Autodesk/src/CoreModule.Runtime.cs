@@ -588,7 +588,7 @@ internal partial class CoreModule
         }
         else
         {
-            *ptResult = (uint)(tLeft + tRight);
+            *ptResult = tLeft + tRight;
             result = 0;
         }
 
